@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Flies straight, then after TimeTillTrack seconds turns toward the TargetObject read at spawn
-/// from the ShootTracer on the "Shooter"-tagged object.
+/// from the ShootImprovedTracer on the "Shooter"-tagged object.
 /// </summary>
 public class Tracer : MonoBehaviour {
 
@@ -24,7 +24,7 @@ public class Tracer : MonoBehaviour {
 	void Start () 
 	{
 		Shooter = GameObject.FindGameObjectWithTag ("Shooter");
-		TargetObject = Shooter.GetComponent<ShootTracer> ().TargetObject;
+		TargetObject = Shooter.GetComponent<ShootImprovedTracer> ().TargetObject;
 	}
 
 

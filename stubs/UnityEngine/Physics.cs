@@ -1,0 +1,143 @@
+// Stand-in for Unity's physics: sphere colliders and rigidbodies, contacts tested along the segment
+// a body moved in the frame, Raycast and OverlapSphere.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        internal Vector3 lastPosition;
+        internal bool placed;
+        internal virtual float Radius => 0;
+        internal Rigidbody Body
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parent)
+                    if (t.GetComponent<Rigidbody>() is Rigidbody r) return r;
+                return null;
+            }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+        internal override float Radius => radius;
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public Collider collider;
+        public float distance;
+        public Transform transform => collider.transform;
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+    }
+
+    public static class Physics
+    {
+        static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+        static IEnumerable<Collider> Active(IEnumerable<GameObject> live) =>
+            live.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled);
+
+        // After Update: every pair with a Rigidbody on one side, each tested along what it moved.
+        internal static void Step(List<GameObject> live)
+        {
+            var all = Active(live).ToList();
+            foreach (var c in all.Where(c => !c.placed)) { c.lastPosition = c.transform.position; c.placed = true; }
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+                for (int j = i + 1; j < all.Count; j++)
+                {
+                    Collider a = all[i], b = all[j];
+                    Rigidbody ra = a.Body, rb = b.Body;
+                    if (ra == null && rb == null || ra == rb) continue;
+                    if (!Touch(a, b)) continue;
+                    // the moving body hears of the contact first
+                    now.Add(ra != null && (a.transform.position - a.lastPosition).sqrMagnitude >= (b.transform.position - b.lastPosition).sqrMagnitude || rb == null ? (a, b) : (b, a));
+                }
+            foreach (var pair in now)
+            {
+                var back = (pair.Item2, pair.Item1);
+                bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
+                bool known = contacts.Contains(pair) || contacts.Contains(back);
+                if (!trigger && known) continue;
+                string message = !trigger ? "OnCollisionEnter" : known ? "OnTriggerStay" : "OnTriggerEnter";
+                Tell(pair.Item1, pair.Item2, message, trigger);
+                Tell(pair.Item2, pair.Item1, message, trigger);
+            }
+            foreach (var pair in contacts.Where(p => !now.Contains(p) && !now.Contains((p.Item2, p.Item1))))
+                if ((pair.Item1.isTrigger || pair.Item2.isTrigger) && pair.Item1.gameObject.activeInHierarchy && pair.Item2.gameObject.activeInHierarchy)
+                {
+                    Tell(pair.Item1, pair.Item2, "OnTriggerExit", true);
+                    Tell(pair.Item2, pair.Item1, "OnTriggerExit", true);
+                }
+            contacts = now;
+            foreach (var c in all) c.lastPosition = c.transform.position;
+        }
+
+        static void Tell(Collider to, Collider other, string message, bool trigger)
+        {
+            if (to.destroyed) return;
+            Engine.SendMessage(to.gameObject, message, trigger ? other : new Collision { collider = other });
+        }
+
+        // Nearest distance of the two spheres over the frame's motion, both moving straight.
+        static bool Touch(Collider a, Collider b)
+        {
+            Vector3 start = a.lastPosition - b.lastPosition, end = a.transform.position - b.transform.position;
+            var d = end - start;
+            float t = d.sqrMagnitude < 1e-9f ? 1 : Mathf.Clamp(-Vector3.Dot(start, d) / d.sqrMagnitude, 0, 1);
+            double r = a.Radius + b.Radius;
+            var p = start + d * t;
+            return (double)p.x * p.x + (double)p.y * p.y + (double)p.z * p.z <= r * r;
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            hitInfo = default;
+            double best = double.MaxValue;
+            foreach (var c in Active(Engine.Live()))
+            {
+                var center = c.transform.position;
+                double ox = ray.origin.x - center.x, oy = ray.origin.y - center.y, oz = ray.origin.z - center.z;
+                double b = ox * ray.direction.x + oy * ray.direction.y + oz * ray.direction.z;
+                double disc = b * b - (ox * ox + oy * oy + oz * oz - (double)c.Radius * c.Radius);
+                if (disc < 0) continue;
+                double t = -b - Math.Sqrt(disc);
+                if (t < 0) t = -b + Math.Sqrt(disc);
+                if (t < 0 || t >= best) continue;
+                best = t;
+                hitInfo = new RaycastHit { collider = c, distance = (float)t, point = ray.origin + ray.direction * (float)t };
+            }
+            return best < double.MaxValue;
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
+            Active(Engine.Live()).Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(c.transform.position, position) <= radius + c.Radius).ToArray();
+    }
+}
