@@ -85,6 +85,18 @@ static class Build
         return c;
     }
 
+    public static Transform Child(GameObject g, string name)
+    {
+        for (int i = 0; i < g.transform.childCount; i++)
+        {
+            if (g.transform.GetChild(i).name == name)
+            {
+                return g.transform.GetChild(i);
+            }
+        }
+        return null;
+    }
+
     public static GameObject Prefab(GameObject g)
     {
         Engine.MakePrefab(g);

@@ -86,6 +86,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
             live = Live().ToList();
+            Physics.Place(live);
             foreach (var agent in live.SelectMany(g => g.components.OfType<NavMeshAgent>()).ToList()) agent.Move(Time.deltaTime);
             foreach (var body in live.SelectMany(g => g.components.OfType<Rigidbody>()).ToList()) body.transform.position += body.velocity * Time.deltaTime;
             Physics.Step(live);

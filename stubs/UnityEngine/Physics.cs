@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         internal Vector3 lastPosition;
-        internal bool placed;
         internal virtual float Radius => 0;
         internal Rigidbody Body
         {
@@ -60,6 +59,13 @@ namespace UnityEngine
     public static class Physics
     {
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static HashSet<Collider> present = new HashSet<Collider>();
+
+        // Before bodies move: a collider new to the scene (or back in it) starts where it stands.
+        internal static void Place(List<GameObject> live)
+        {
+            foreach (var c in Active(live).Where(c => !present.Contains(c))) c.lastPosition = c.transform.position;
+        }
 
         static IEnumerable<Collider> Active(IEnumerable<GameObject> live) =>
             live.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled);
@@ -68,7 +74,6 @@ namespace UnityEngine
         internal static void Step(List<GameObject> live)
         {
             var all = Active(live).ToList();
-            foreach (var c in all.Where(c => !c.placed)) { c.lastPosition = c.transform.position; c.placed = true; }
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
@@ -98,6 +103,7 @@ namespace UnityEngine
                 }
             contacts = now;
             foreach (var c in all) c.lastPosition = c.transform.position;
+            present = new HashSet<Collider>(all);
         }
 
         static void Tell(Collider to, Collider other, string message, bool trigger)
@@ -121,7 +127,8 @@ namespace UnityEngine
         {
             hitInfo = default;
             double best = double.MaxValue;
-            foreach (var c in Active(Engine.Live()))
+            // the project's physics settings: queries do not hit triggers
+            foreach (var c in Active(Engine.Live()).Where(c => !c.isTrigger))
             {
                 var center = c.transform.position;
                 double ox = ray.origin.x - center.x, oy = ray.origin.y - center.y, oz = ray.origin.z - center.z;
