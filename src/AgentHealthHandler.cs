@@ -36,9 +36,13 @@ public class AgentHealthHandler : MonoBehaviour
     public void Damage_On_Agent(int damageAmount)
     {
 
-        // This check runs before the damage below is subtracted, so failure comes on the first hit
-        // after health is already at or below zero. Example: 10 health and 10 damage leaves 0 with
-        // no failure; the next hit fails. A timeScale of 0 pauses the game.
+        Agent_Health -= damageAmount;
+        // Assumes a maximum of 100, so 45 health gives a fill of 0.45.
+        healthBar.fillAmount = (float)Agent_Health / 100;
+        healthCounter.text = Agent_Health.ToString();
+
+        // Checked after the damage is subtracted, so the hit that takes health to zero fails the
+        // mission. Example: 10 health and 10 damage leaves 0 and fails. A timeScale of 0 pauses the game.
         if (Agent_Health <= 0)
         {
 
@@ -48,8 +52,8 @@ public class AgentHealthHandler : MonoBehaviour
 
         }
 
-        // Also compared before subtraction, so the low indicator appears one hit after health
-        // drops under 30.
+        // Also compared after subtraction, so the low indicator appears on the hit that takes
+        // health under 30.
         if (Agent_Health < 30)
         {
 
@@ -131,11 +135,6 @@ public class AgentHealthHandler : MonoBehaviour
 
         }
         GameplayEventTrigerer.Instance.ShowHurtDialog(RndHurtMsg);
-
-        Agent_Health -= damageAmount;
-        // Assumes a maximum of 100, so 45 health gives a fill of 0.45.
-        healthBar.fillAmount = (float)Agent_Health / 100;
-        healthCounter.text = Agent_Health.ToString();
 
 
     }

@@ -220,9 +220,9 @@ public class EnemyLife : MonoBehaviour {
                     gameObject.GetComponent<Animator>().Play("RunCarryRifle");
                 }
 
-                // Clears the flag only; the repeating ReduceOpponentHealth invoke is not
-                // cancelled, so damage continues after exit.
+                // Out of range: the attack loop stops until the target comes back.
                 AttackEnable = false;
+                CancelInvoke("ReduceOpponentHealth");
             }
         }
     }

@@ -84,6 +84,7 @@ public class GameManager : MonoBehaviour {
 
         GunTracerShootObject.SetActive(true);
         MissileTracerShootObject.SetActive(false);
+        GunCrossHair.SetActive(true);
 		BombCrossHair.SetActive (false);
 	
 		MissileFireButton.SetActive (false);
@@ -93,7 +94,7 @@ public class GameManager : MonoBehaviour {
 
     public void Missile()
     {
-        // Missile mode leaves selection sprites and crosshairs as they were, unlike BombPaveway.
+        // Missile mode shows its crosshair and hides the bomb one; selection sprites stay as they were.
         GameplayEventTrigerer.Instance.isFiring(2);
 
         ShootImprovedTracer.BombEnabled = false;
@@ -104,6 +105,8 @@ public class GameManager : MonoBehaviour {
 
         GunTracerShootObject.SetActive(false);
         MissileTracerShootObject.SetActive(true);
+        MissileCrossHair.SetActive(true);
+        BombCrossHair.SetActive(false);
 
         MissileFireButton.SetActive(true);
         GunFireButton.SetActive(false);

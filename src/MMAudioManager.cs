@@ -37,7 +37,7 @@ public class MMAudioManager : MonoBehaviour
         source.Play();
     }
     /// <summary>
-    /// Both IDs play the same first clip, so clickSoundEffect needs only one entry.
+    /// ID 0 plays the click clip and ID 1 the cancel clip.
     /// </summary>
     public void PlayBtnClickSoundEffect(int clickID)
     {
@@ -48,7 +48,7 @@ public class MMAudioManager : MonoBehaviour
         else if (clickID == 1)
         {
             //Cancel
-            source.PlayOneShot(clickSoundEffect[0]);
+            source.PlayOneShot(clickSoundEffect[1]);
         }
     }
 

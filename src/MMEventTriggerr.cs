@@ -235,7 +235,7 @@ public class MMEventTriggerr : MonoBehaviour
         {
             counter+=1000;
             MMAudioManager.Instance.CoinSoundEffect();
-            coins_text.text = (int.Parse(coins_text.text)-100).ToString();
+            coins_text.text = (int.Parse(coins_text.text)-1000).ToString();
 
             yield return new WaitForSeconds(0.1f);
         }

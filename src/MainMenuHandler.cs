@@ -83,8 +83,8 @@ public class MainMenuHandler : MonoBehaviour
             R_MissionCounter.text = string.Empty;
 
         }
-        // Writes back the value it just tested, so the stored value stays the same.
-        if (PlayerPrefs.GetInt("C_SurvivalMission") == 7 && PlayerPrefs.GetInt("RIsLocked") == 1)
+        // Survival progress 7 unlocks rescue; the branch below then shows the unlock dialog once.
+        if (PlayerPrefs.GetInt("C_SurvivalMission") == 7 && PlayerPrefs.GetInt("RIsLocked") == 0)
         {
             PlayerPrefs.SetInt("RIsLocked", 1);
         }

@@ -239,8 +239,8 @@ public class ShootImprovedTracer : MonoBehaviour
         {
             BombReFillTimer.fillAmount += 0.005f / BombMagzine;
         }
-        // The button becomes usable once the charge reaches 1/MissileMagzine.
-        if (BombReFillTimer.fillAmount < 1 / MissileMagzine)
+        // The button becomes usable once the charge reaches 1/BombMagzine, the cost of a bomb.
+        if (BombReFillTimer.fillAmount < 1 / BombMagzine)
         {
             BombFireButton.GetComponent<Button>().interactable = false;
         }
@@ -486,7 +486,7 @@ public class ShootImprovedTracer : MonoBehaviour
                     TargetObject = Instantiate(Target_, hit.point, transform.rotation);
                     TargetObject.transform.parent = hit.transform;
                     // Range's int upper bound is exclusive: a 1/4 chance of a double round.
-                    // Otherwise a 1/10 chance of a silent triple (7.5% overall). Otherwise a
+                    // Otherwise a 1/10 chance of a triple (7.5% overall). Otherwise a
                     // single round at height offset 0–2.
                     if (Random.Range(0, 4) == 2)
                     {
@@ -499,6 +499,7 @@ public class ShootImprovedTracer : MonoBehaviour
                         Instantiate(Gun, transform.position + new Vector3(0, 0, 0), transform.rotation);
                         Instantiate(Gun, transform.position + new Vector3(0, 1, 0), transform.rotation);
                         Instantiate(Gun, transform.position + new Vector3(0, 2, 0), transform.rotation);
+                        AudioManager.Instance.GatlingGunFire();
                     }
                     else
                     {
@@ -642,6 +643,8 @@ public class ShootImprovedTracer : MonoBehaviour
             print("list is reset");
             BombTargets.Clear();
             CancelInvoke("FireBombOnSelectedTargets");
+            BombSelectedTargets = 0;
+            TotalBombSelectedTargets = 0;
         }
     }
 

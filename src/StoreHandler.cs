@@ -67,7 +67,7 @@ public class StoreHandler : MonoBehaviour
         haveGold.text =  PlayerPrefs.GetInt("haveGold").ToString();
         // The missile total is the sum of two keys and the shield total the sum of three. A
         // missing key reads as 0.
-        haveMissile.text =  (PlayerPrefs.GetInt("haveMissiles")+ PlayerPrefs.GetInt("haveBMissiles")).ToString();
+        haveMissile.text =  (PlayerPrefs.GetInt("haveMissiles")+ PlayerPrefs.GetInt("haveBigMissiles")).ToString();
         haveShield.text = (PlayerPrefs.GetInt("shieldB")+ PlayerPrefs.GetInt("shieldS") + PlayerPrefs.GetInt("shieldG")).ToString();
         // Opening on the cash category keeps the slot texts, tab sprites and selectionID in step.
         BtnOnTypeClick(0);
@@ -216,7 +216,7 @@ public class StoreHandler : MonoBehaviour
             }
             else if(itemID == 3)
             {
-                logo.sprite = itemsImages[6];
+                logo.sprite = itemsImages[7];
             }
            
         }

@@ -29,7 +29,8 @@ namespace Exploder.Examples
             else
             if (col.gameObject.tag == "Missile" || col.gameObject.tag == "Bomb")
             {
-
+                enemyHealth = enemyHealth - col.gameObject.GetComponent<Improved_Tracer>().Damage;
+                OnBulletHit();  // Call the OnBulletHit method when struck by a missile or bomb
             }
             // This check runs on every collision, whatever the tag.
             if (enemyHealth < -100)
