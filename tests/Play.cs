@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game through the player's commands, as a user would, from a fresh save kept in memory.
+/// </summary>
+static class Play
+{
+    public static readonly List<string> Log = new List<string>();
+
+    public static void Start(params (string key, int value)[] saved)
+    {
+        Log.Clear();
+        Debug.output = Log.Add;
+        Player.Start(null);
+        Do("wait 3");
+        foreach (var (key, value) in saved)
+        {
+            PlayerPrefs.SetInt(key, value);
+        }
+        if (saved.Length > 0)
+        {
+            // The menu reads the save when it loads.
+            Engine.Start("Main");
+        }
+        Do("click GDPR SetActive false");
+    }
+
+    // From the menu into a mission of that type, at the saved progress.
+    public static void Mission(int type, params string[] browse)
+    {
+        Do("click LevelSelectionManager BtnMissionOnClick " + type, "click MissionSelection SetActive true");
+        Do(browse);
+        Do("click LevelSelectionManager BtnPlay", "wait 1");
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (var command in commands)
+        {
+            Player.Execute(command);
+        }
+    }
+
+    public static GameObject Find(string name) => Engine.FindAny(name);
+    public static string Text(string name) => Find(name).GetComponent<TextMeshProUGUI>().text;
+    public static Image Image(string name) => Find(name).GetComponent<Image>();
+    public static bool Active(string name) => Find(name).activeInHierarchy;
+    public static T Get<T>(string name) => Find(name).GetComponent<T>();
+    public static bool Logged(string text) => Log.Any(l => l.Contains(text));
+    public static string State(string name) => Get<Animator>(name).state;
+}
