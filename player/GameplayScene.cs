@@ -17,6 +17,7 @@ using static Build;
 static partial class Scenes
 {
     const int ZombieLayer = 9, EnemyLayer = 10, GroundLayer = 13;
+    static readonly List<ObstacleHealthController> obstacles = new List<ObstacleHealthController>();
 
     public static void GameplayScene()
     {
@@ -99,6 +100,12 @@ static partial class Scenes
         levels.Mission_2_IDs = Enumerable.Range(0, 10).Select(i => Mission(rescue, "Rescue" + (i + 1), i, 2, missions, drone, pool, helicopter)).ToArray();
 
         var agent = Agent(hud, screens, controls, pool, events);
+        foreach (var obstacle in obstacles)
+        {
+            obstacle.agentMovement = agent.GetComponent<AgentMovement>();
+            obstacle.sense = agent.GetComponent<Sense>();
+        }
+        obstacles.Clear();
         var agentIndicator = Obj("AgentIndicator", hud, false);
         var dragFinger = Obj("DragFinger", hud, false);
         var screenMove = Obj("ScreenMove", hud, false);
@@ -303,7 +310,7 @@ static partial class Scenes
         {
             State("idle", 1f, true),
             State("walk", 1f, true),
-            State("firing", 0.25f, true, (0.1f, "EmitBullet")),
+            State("firing", 0.5f, true, (0.2f, "EmitBullet")),
         }, "attack>firing");
         var movement = Add<AgentMovement>(agent);
         movement.agentBulletCounter = 100;
@@ -414,10 +421,12 @@ static partial class Scenes
             Sphere(point, 1f);
             mc.agentPathPoints.Add(point.transform);
         }
-        int size = type == 0 ? 10 : 2 + id / 2;
-        // the tutorials' zombies come in single file, so that the agent can count eight kills
-        var first = Group(m, "Zombies", size, 22, type == 0 ? 1 : 2 + id / 3, type == 0 ? 1 : 4);
-        var second = Group(m, "MoreZombies", size, 44, 2 + id / 3, 4);
+        int size = type == 0 ? 10 : 2 + id;
+        // the tutorials' zombies come slowly in single file, so that the agent can count eight kills
+        // the last missions' zombies run
+        bool run = type != 0 && id >= 6;
+        var first = type == 0 ? Group(m, "Zombies", size, 22, 1, 1, 8, 1.5f, false) : Group(m, "Zombies", size, 22, 2 + id, 4, 5, 3f, run);
+        var second = Group(m, "MoreZombies", size, 44, 2 + id, 4, 5, 3f, run);
         second.SetActive(false);
         var detector = Obj("AmbushDetector", m, true, -3, 0, 28);
         Add<AgentCollisionDetector>(detector).objectLists = new[] { second };
@@ -466,28 +475,28 @@ static partial class Scenes
         return m;
     }
 
-    static GameObject Group(GameObject mission, string name, int count, float z, int damage, int columns)
+    static GameObject Group(GameObject mission, string name, int count, float z, int damage, int columns, float rowGap, float speed, bool run)
     {
         var group = Obj(name, mission, true, 0, 0, z);
         for (int i = 0; i < count; i++)
         {
-            Zombie(group, (i % columns - (columns - 1) / 2f) * 3, i / columns * 5, damage);
+            Zombie(group, (i % columns - (columns - 1) / 2f) * 3, i / columns * rowGap, damage, speed, run);
         }
         return group;
     }
 
     // Child 0 and the last two are hidden on enable; child 2 is the health bar, child 3 the bomb mark.
-    static void Zombie(GameObject group, float x, float z, int damage)
+    static void Zombie(GameObject group, float x, float z, int damage, float speed, bool run)
     {
         var zombie = Obj("Zombie", group, true, x, 0, z);
         zombie.tag = "Exploder";
         zombie.layer = ZombieLayer;
-        var nav = Add<NavMeshAgent>(zombie);
+        Add<NavMeshAgent>(zombie).speed = 7f;
         var hit = State("hit", 0.4f, false, (0.02f, "IsEnemyStop"), (0.38f, "IsEnemyResume"));
         hit.next = "walk";
         Anim(zombie, new[] { State("walk", 1f, true), State("attack", 1f, true, (0.5f, "DamageOnAgent")), hit });
         var movement = Add<EnemyMovement>(zombie);
-        movement.enemy = new Enemy { enemyName = "Zombie", enemySpeedMin = 2.5f, enemySpeedMax = 3.5f };
+        movement.enemy = new Enemy { enemyName = "Zombie", enemySpeedMin = speed - 0.5f, enemySpeedMax = speed + 0.5f, enemyBehaviour = run ? EnemyBehaviour.Run : EnemyBehaviour.Walk };
         movement.attackDistance = 2;
         movement.EnemyDamage = damage;
         var damageTaken = Add<EnemyDamage>(zombie);
@@ -508,6 +517,7 @@ static partial class Scenes
         var health = Add<ObstacleHealthController>(obstacle);
         health.spawner = group;
         health.destroyEffect = Obj("ObstacleDebris", mission, false);
+        obstacles.Add(health);
         group.SetActive(false);
         mc.zombieSpawners[0] = group.transform;
     }
