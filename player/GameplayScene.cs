@@ -127,6 +127,7 @@ static partial class Scenes
         }
         var heliIntro = agent.GetComponent<TutorialController>();
         heliIntro.mission1Controller = missions.First(m => m.name == "Survival1");
+        heliIntro.mission1Controller.list = new[] { controls };
         heliIntro.destination = Child(heliIntro.mission1Controller.gameObject, "DropPoint");
         heliIntro.spawnerMission1 = heliIntro.mission1Controller.zombieSpawners[0].gameObject;
         helicopter.GetComponent<HelicopterHandler>().agent = agent;
@@ -324,7 +325,7 @@ static partial class Scenes
         sense.checkLayer = 1 << ZombieLayer;
         var health = Add<AgentHealthHandler>(agent);
         health.healthCounter = Text("HealthCounter", hud, "100");
-        health.healthBar = Img("HealthBar", hud);
+        health.healthBar = Img("AgentHealthBar", hud);
         health.H_LowIndicator = Obj("LowHealth", hud, false);
         health.levelFail = events.failedPanel;
         health.UIComponents = new[] { hud, controls };
@@ -491,8 +492,10 @@ static partial class Scenes
         var zombie = Obj("Zombie", group, true, x, 0, z);
         zombie.tag = "Exploder";
         zombie.layer = ZombieLayer;
-        Add<NavMeshAgent>(zombie).speed = 7f;
-        var hit = State("hit", 0.4f, false, (0.02f, "IsEnemyStop"), (0.38f, "IsEnemyResume"));
+        var nav = Add<NavMeshAgent>(zombie);
+        nav.speed = 7f;
+        nav.stoppingDistance = 1.5f;
+        var hit = State("hit", 0.4f, false, (0.02f, "IsEnemyStop"), (0.4f, "IsEnemyResume"));
         hit.next = "walk";
         Anim(zombie, new[] { State("walk", 1f, true), State("attack", 1f, true, (0.5f, "DamageOnAgent")), hit });
         var movement = Add<EnemyMovement>(zombie);

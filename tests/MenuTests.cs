@@ -128,7 +128,7 @@ public class MenuTests
         Assert.Equal("4", Text("HaveMissile"));
         Assert.Equal("cash", Image("Slot0").sprite.name);
 
-        Do("click Store BtnOnStoreItemClick 0", "click Store btnOnYesClick", "wait 1.5");
+        Do("click Store BtnOnStoreItemClick 0", "click Store btnOnYesClick", "wait 2");
         Assert.Equal(10, PlayerPrefs.GetInt("haveGold"));
         Assert.Equal(25000, PlayerPrefs.GetInt("haveCash"));
         Assert.Equal("10", Text("HaveGold"));

@@ -49,6 +49,11 @@ static class Play
     }
 
     public static GameObject Find(string name) => Engine.FindAny(name);
+    // An object of that name under the mission (or another parent) named first.
+    public static GameObject In(string parent, string name) => Under(Find(parent).transform).First(t => t.name == name).gameObject;
+
+    static IEnumerable<Transform> Under(Transform t) =>
+        Enumerable.Range(0, t.childCount).Select(t.GetChild).SelectMany(c => new[] { c }.Concat(Under(c)));
     public static string Text(string name) => Find(name).GetComponent<TextMeshProUGUI>().text;
     public static Image Image(string name) => Find(name).GetComponent<Image>();
     public static bool Active(string name) => Find(name).activeInHierarchy;
