@@ -16,7 +16,7 @@ using static Build;
 /// </summary>
 static partial class Scenes
 {
-    const int ZombieLayer = 9, EnemyLayer = 10, GroundLayer = 13;
+    const int ZombieLayer = 9, EnemyLayer = 10, EnemyMissileLayer = 11, GroundLayer = 13;
     static readonly List<ObstacleHealthController> obstacles = new List<ObstacleHealthController>();
 
     public static void GameplayScene()
@@ -67,6 +67,7 @@ static partial class Scenes
         Source(shakeCamera);
         var shooterObject = Obj("Shooter", drone, true, 0, 30, -18);
         shooterObject.tag = "Shooter";
+        shooterObject.transform.LookAt(drone.transform);
         gm.GunTracerShootObject = Obj("GunShooter", drone);
         gm.MissileTracerShootObject = Obj("MissileShooter", drone);
         gm.MainMovementObject = drone;
@@ -156,8 +157,11 @@ static partial class Scenes
         sit.bigMiss = Projectile("BigMissile", "Missile", 150, 0.6f, 300, explosion);
         sit.Bomb = Projectile("Bomb", "Bomb", 120, 0.5f, 150, explosion);
         sit.FlirMissile = Projectile("FlareMissile", "Untagged", 200, 0.4f, 0, explosion);
-        sit.EnemyFiredMissile = Projectile("EnemyMissile", "EnemyMissile", 40, 1f, 0, explosion);
+        sit.EnemyFiredMissile = Projectile("EnemyMissile", "EnemyMissile", 15, 1f, 0, explosion);
         sit.EnemyFiredMissile.GetComponent<Improved_Tracer>().TimeTillTrack = 0.5f;
+        // the enemy's missiles leave their launcher without striking it
+        sit.EnemyFiredMissile.layer = EnemyMissileLayer;
+        Physics.IgnoreLayerCollision(EnemyMissileLayer, EnemyLayer);
         sit.Target_ = Prefab(Obj("Target_"));
 
         // Weapon selection, fire buttons with their gauges; each group is one of the tutorial's btnFires.
@@ -238,7 +242,7 @@ static partial class Scenes
         tracer.LookSpeed = 10;
         tracer.TimeTillTrack = 0.05f;
         tracer.TimeTillExpire = 6;
-        tracer.DistanceTillStopLooking = 0.5f;
+        tracer.DistanceTillStopLooking = 0.2f;
         tracer.Explosion = explosion;
         tracer.Damage = damage;
         Add<Rigidbody>(p);
@@ -391,7 +395,7 @@ static partial class Scenes
         sound.Play();
         Anim(heli, new[] { State("landing", 6f, false, (4f, "AgentEnabler"), (4.5f, "AudioSouceDisabler")) });
         Obj("Body", heli);
-        Obj("Rotor", heli);
+        Add<ParticleFX01.Rotating>(Obj("Rotor", heli)).rotationSpeed = new Vector3(0, 720, 0);
         Obj("Door", heli);
         Obj("Passenger", heli);
         Obj("RescueSign", heli, false);

@@ -139,10 +139,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public AudioClip lastPlayed;
+        public List<AudioClip> played = new List<AudioClip>();
         public bool isPlaying;
-        public void Play() { lastPlayed = clip; isPlaying = true; }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => lastPlayed = oneShot;
+        public AudioClip lastPlayed => played.LastOrDefault();
+        public void Play() { played.Add(clip); isPlaying = true; }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => played.Add(oneShot);
         public void Stop() => isPlaying = false;
     }
 

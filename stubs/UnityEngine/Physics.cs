@@ -60,6 +60,14 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static HashSet<Collider> present = new HashSet<Collider>();
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        // The project's layer collision matrix.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         // Before bodies move: a collider new to the scene (or back in it) starts where it stands.
         internal static void Place(List<GameObject> live)
@@ -80,7 +88,7 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.Body, rb = b.Body;
-                    if (ra == null && rb == null || ra == rb) continue;
+                    if (ra == null && rb == null || ra == rb || ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     if (!Touch(a, b)) continue;
                     // the moving body hears of the contact first
                     now.Add(ra != null && (a.transform.position - a.lastPosition).sqrMagnitude >= (b.transform.position - b.lastPosition).sqrMagnitude || rb == null ? (a, b) : (b, a));
