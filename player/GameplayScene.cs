@@ -16,7 +16,7 @@ using static Build;
 /// </summary>
 static partial class Scenes
 {
-    const int ZombieLayer = 9, EnemyLayer = 10, EnemyMissileLayer = 11, GroundLayer = 13;
+    const int IgnoreRaycastLayer = 2, ZombieLayer = 9, EnemyLayer = 10, EnemyMissileLayer = 11, GroundLayer = 13;
     static readonly List<ObstacleHealthController> obstacles = new List<ObstacleHealthController>();
 
     public static void GameplayScene()
@@ -237,6 +237,7 @@ static partial class Scenes
     {
         var p = Obj(name);
         p.tag = tag;
+        p.layer = IgnoreRaycastLayer;
         var tracer = Add<Improved_Tracer>(p);
         tracer.Speed = speed;
         tracer.LookSpeed = 10;
@@ -363,6 +364,7 @@ static partial class Scenes
     {
         var bullet = Obj("agent_bullet");
         bullet.tag = "AgentBullet";
+        bullet.layer = IgnoreRaycastLayer;
         Add<TracerScript>(bullet).despawnTime = 2f;
         Add<Rigidbody>(bullet);
         Sphere(bullet, 0.2f);

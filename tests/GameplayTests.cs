@@ -60,12 +60,16 @@ public class GameplayTests
         Do("wait 3");
         Assert.Equal("firing", State("Agent"));
         Assert.True(int.Parse(Text("AmmoText")) < 100);
-        Do("wait 10");
+        var group = Find("Zombies").transform;
+        for (int i = 0; i < 30 && Enumerable.Range(0, group.childCount).Any(c => group.GetChild(c).gameObject.activeSelf); i++)
+        {
+            Do("wait 0.5");
+        }
         var agent = Get<AgentMovement>("Agent");
         Assert.True(agent.zombieKills > 0);
         Assert.True(Get<GameManager>("GameManager").dieZombieCounter >= agent.zombieKills);
         Assert.Equal(agent.agentBulletCounter.ToString(), Text("AmmoText"));
-        Do("wait 10");
+        Do("wait 0.5");
         Assert.Equal("walk", State("Agent"));
     }
 

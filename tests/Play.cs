@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -49,6 +50,19 @@ static class Play
     }
 
     public static GameObject Find(string name) => Engine.FindAny(name);
+
+    // Drags the drone so that its crosshair (the middle of the view) rests on the object.
+    public static void AimAt(GameObject target)
+    {
+        var way = target.transform.position - Find("Drone").transform.position;
+        Do(FormattableString.Invariant($"drag {-way.x * 20} {-way.z * 20}"));
+    }
+
+    public static void TapOn(GameObject target)
+    {
+        var p = Camera.main.WorldToScreenPoint(target.transform.position);
+        Do(FormattableString.Invariant($"tap {p.x} {p.y}"));
+    }
     // An object of that name under the mission (or another parent) named first.
     public static GameObject In(string parent, string name) => Under(Find(parent).transform).First(t => t.name == name).gameObject;
 

@@ -135,8 +135,8 @@ namespace UnityEngine
         {
             hitInfo = default;
             double best = double.MaxValue;
-            // the project's physics settings: queries do not hit triggers
-            foreach (var c in Active(Engine.Live()).Where(c => !c.isTrigger))
+            // the project's physics settings: queries do not hit triggers; layer 2 is Ignore Raycast
+            foreach (var c in Active(Engine.Live()).Where(c => !c.isTrigger && c.gameObject.layer != 2))
             {
                 var center = c.transform.position;
                 double ox = ray.origin.x - center.x, oy = ray.origin.y - center.y, oz = ray.origin.z - center.z;
