@@ -454,7 +454,8 @@ static partial class Scenes
             }
             else
             {
-                tutorial.agent_pos = mc.agentPosition.gameObject;
+                // Tutorial 2's agent walks into the first view.
+                tutorial.agent_pos = Obj("TutorialAgentPosition", m, true, 0, 0, -5);
                 tutorial.messagesString = new[] { "Pinch to zoom in and out.", "Tap a shield to protect your agent.", "Fire missiles at large groups.", "Move the screen to follow your agent." };
             }
             tutorial.drone_pos = mc.dronePosition.gameObject;
