@@ -63,8 +63,9 @@ public static class Player
                                  new Touch { position = new Vector2(740 + d, 360), deltaPosition = new Vector2(d, 0) });
                 break;
             case "show":
-                var shown = Engine.FindAny(words[1]);
-                if (shown == null) Debug.Log("No object named " + words[1]);
+                string name = string.Join(" ", words.Skip(1));
+                var shown = Engine.FindAny(name);
+                if (shown == null) Debug.Log("No object named " + name);
                 else Show(shown, "");
                 break;
             default:
@@ -118,6 +119,7 @@ public static class Player
             if (c is Image image) line += " [" + (image.sprite != null ? image.sprite.name + " " : "") + "fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]";
             if (c is Button button) line += button.interactable ? " interactable" : " not interactable";
             if (c is Animator animator) line += " state " + animator.state;
+            if (c is Camera camera) line += " field of view " + camera.fieldOfView;
             if (c is Collider && Camera.main != null && g.activeInHierarchy)
             {
                 var p = Camera.main.WorldToScreenPoint(g.transform.position);

@@ -7,12 +7,6 @@ using static Play;
 // Jobs 19 to 22 and 25: shields, in-game settings and flow, dialogs, tutorials, camera.
 public class FlowTests
 {
-    static void Survival(int saved, params (string, int)[] more)
-    {
-        Start(new[] { ("C_TutorialMission", 2), ("C_SurvivalMission", saved) }.Concat(more).ToArray());
-        Mission(1);
-    }
-
     [Fact]
     public void AShieldGuardsTheAgentUntilItsBarDrains()
     {
@@ -127,7 +121,9 @@ public class FlowTests
         }
         Assert.True(Get<AgentMovement>("Agent").zombieKills >= 8);
         Assert.Equal(1, PlayerPrefs.GetInt("C_TutorialMission"));
-        Assert.Equal("idle", State("Agent"));
+        // the first tutorial's agent never finishes its route: it idles at the end
+        Assert.False(Get<AgentMovement>("Agent").isDesCompleted);
+        Assert.True(Active("Agent"));
     }
 
     [Fact]

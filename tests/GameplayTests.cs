@@ -7,14 +7,10 @@ using static Play;
 // Jobs 8 to 11, 23 and 24: missions played out in the Gameplay scene.
 public class GameplayTests
 {
-    // Survival mission 2: a plain route with a zombie group on the way.
-    static readonly (string, int)[] SurvivalTwo = { ("C_TutorialMission", 2), ("C_SurvivalMission", 1) };
-
     [Fact]
     public void LevelSetupPlacesDroneAndAgentAndLoadsTheHud()
     {
-        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 1), ("SAgent", 2), ("shieldG", 0), ("shieldS", 3));
-        Mission(1);
+        Survival(1, ("SAgent", 2), ("shieldG", 0), ("shieldS", 3));
         Assert.True(Active("Survival2"));
         Assert.False(Active("Survival1"));
         Assert.Equal(new Vector3(0, 0, 15), Find("Drone").transform.position);
@@ -32,8 +28,7 @@ public class GameplayTests
     [Fact]
     public void TheAgentWalksTheRouteAndTheMissionCompletes()
     {
-        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 1), ("haveCash", 100));
-        Mission(1);
+        Survival(1, ("haveCash", 100));
         for (int i = 0; i < 120 && !Active("MissionComplete"); i++)
         {
             Do("wait 1");
@@ -53,10 +48,37 @@ public class GameplayTests
     }
 
     [Fact]
+    public void ReplayingAnEarlierMissionLeavesTheProgress()
+    {
+        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 3));
+        Mission(1, "click LevelSelectionManager BtnBackPrevious", "click LevelSelectionManager BtnBackPrevious");
+        Assert.True(Active("Survival2"));
+        for (int i = 0; i < 120 && !Active("MissionComplete"); i++)
+        {
+            Do("wait 1");
+        }
+        Assert.True(Active("MissionComplete"));
+        Assert.Equal(3, PlayerPrefs.GetInt("C_SurvivalMission"));
+    }
+
+    [Fact]
+    public void InTheFirstTutorialTheAgentIdlesAtTheRouteEnd()
+    {
+        Start();
+        Mission(0);
+        Do("wait 20");
+        var agent = Get<AgentMovement>("Agent");
+        Assert.Equal(2, agent.destinatiionPaths.Count);
+        Assert.Equal("idle", State("Agent"));
+        Assert.False(agent.isDesCompleted);
+        Assert.True(Active("Agent"));
+        Assert.False(Active("MissionComplete"));
+    }
+
+    [Fact]
     public void TheAgentShootsTheNearestZombieAndCountsItsKills()
     {
-        Start(SurvivalTwo);
-        Mission(1);
+        Survival(1);
         Do("wait 3");
         Assert.Equal("firing", State("Agent"));
         Assert.True(int.Parse(Text("AmmoText")) < 100);
@@ -76,8 +98,7 @@ public class GameplayTests
     [Fact]
     public void AnObstacleIsShotDownAndWakesItsSpawner()
     {
-        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 2));
-        Mission(1);
+        Survival(2);
         Assert.False(Active("Zombies"));
         for (int i = 0; i < 20 && Active("Obstacle"); i++)
         {
@@ -90,8 +111,7 @@ public class GameplayTests
     [Fact]
     public void ZombiesHurtTheAgentUntilTheMissionFails()
     {
-        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 8));
-        Mission(1);
+        Survival(8);
         for (int i = 0; i < 60 && !Active("FailedPanel"); i++)
         {
             Do("wait 0.5");
@@ -110,8 +130,7 @@ public class GameplayTests
     [Fact]
     public void TheHitThatTakesHealthToZeroFailsAndLowHealthShowsOnItsHit()
     {
-        Start(SurvivalTwo);
-        Mission(1);
+        Survival(1);
         var health = Get<AgentHealthHandler>("Agent");
         int hit = Get<EnemyMovement>("Zombie").EnemyDamage;
         health.Agent_Health = 30 + hit;
@@ -130,8 +149,7 @@ public class GameplayTests
     [Fact]
     public void NoDamageUnderAShieldOrAfterTheRoute()
     {
-        Start(SurvivalTwo);
-        Mission(1);
+        Survival(1);
         Get<AgentMovement>("Agent").isShieldActivated = true;
         Do("click Zombie DamageOnAgent");
         Get<AgentMovement>("Agent").isShieldActivated = false;
@@ -143,9 +161,9 @@ public class GameplayTests
     [Fact]
     public void AHitPausesTheZombiesChase()
     {
-        Start(SurvivalTwo);
-        Mission(1);
-        Do("wait 0.3");
+        Survival(1);
+        // under a shield the agent does not shoot
+        Do("click GameplayEventTrigerer TriggerShield 1");
         var zombie = Find("Zombie");
         Assert.Equal("walk", State("Zombie"));
         Do("click Zombie OnBulletHit", "wait 0.1");
@@ -159,8 +177,7 @@ public class GameplayTests
     [Fact]
     public void OutOfAmmoTheAgentIdles()
     {
-        Start(SurvivalTwo);
-        Mission(1);
+        Survival(1);
         Get<AgentMovement>("Agent").agentBulletCounter = 1;
         Do("wait 4");
         Assert.Equal("0", Text("AmmoText"));

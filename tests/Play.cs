@@ -41,6 +41,13 @@ static class Play
         Do("click LevelSelectionManager BtnPlay", "wait 1");
     }
 
+    // Into a survival mission from the saved progress, the tutorials done.
+    public static void Survival(int saved, params (string, int)[] more)
+    {
+        Start(new[] { ("C_TutorialMission", 2), ("C_SurvivalMission", saved) }.Concat(more).ToArray());
+        Mission(1);
+    }
+
     public static void Do(params string[] commands)
     {
         foreach (var command in commands)

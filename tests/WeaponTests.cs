@@ -9,12 +9,6 @@ using static Play;
 // Jobs 12 to 18: the drone's weapons, enemy soldiers and vehicles, projectiles and effects.
 public class WeaponTests
 {
-    static void Survival(int saved, params (string, int)[] more)
-    {
-        Start(new[] { ("C_TutorialMission", 2), ("C_SurvivalMission", saved) }.Concat(more).ToArray());
-        Mission(1);
-    }
-
     static ShootImprovedTracer Shooter => Get<ShootImprovedTracer>("Shooter");
     static IEnumerable<string> Played => Get<AudioManager>("AudioManager").source.played.Select(c => c.name);
 
