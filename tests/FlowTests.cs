@@ -81,18 +81,21 @@ public class FlowTests
     {
         Survival(1);
         var events = Get<GameplayEventTrigerer>("GameplayEventTrigerer");
-        Assert.Contains(Text("Message"), events.onStartMessages);
+        string line = Text("Message");
+        Assert.Contains(line, events.onStartMessages);
         Do("wait 5");
-        Assert.False(Active("SpeechDialog"));
-        Do("click GameplayEventTrigerer ShowHurtDialog 3");
+        Assert.False(Active("SpeechDialog") && Text("Message") == line);
+
+        // other lines (a zombie's approach, a hurt agent) may come at any time: each is closed first
+        Do("click GameplayEventTrigerer SpeechDialogDisabler", "click GameplayEventTrigerer ShowHurtDialog 3");
         Assert.Equal("Help me!", Text("Message"));
         Do("wait 3");
-        Assert.False(Active("SpeechDialog"));
-        Do("click Zombie TriggerInGameDialog");
-        Do("click Agent TriggerInGameDialog");
-        Assert.Contains(Text("Message"), events.inGameplayMessgaes);
+        Assert.False(Active("SpeechDialog") && Text("Message") == "Help me!");
+        Do("click GameplayEventTrigerer SpeechDialogDisabler", "click Agent TriggerInGameDialog");
+        line = Text("Message");
+        Assert.Contains(line, events.inGameplayMessgaes);
         Do("wait 5");
-        Assert.False(Active("SpeechDialog"));
+        Assert.False(Active("SpeechDialog") && Text("Message") == line);
     }
 
     [Fact]

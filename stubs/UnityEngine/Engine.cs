@@ -130,7 +130,7 @@ namespace UnityEngine
         }
 
         // Sends to every script on the object, as Unity's SendMessage does.
-        public static void SendMessage(GameObject g, string name, object arg = null)
+        internal static void SendMessage(GameObject g, string name, object arg = null)
         {
             foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) Send(b, name, arg);
         }
@@ -167,7 +167,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate) => invokes.Add((mb, method, Time.time + time, rate));
 
-        internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
+        internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.mb == mb && i.method == method);
 
         static void RunInvokes()
         {

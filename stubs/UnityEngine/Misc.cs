@@ -26,7 +26,6 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key) => values.TryGetValue(key, out var v) ? int.Parse(v) : 0;
-        public static float GetFloat(string key) => values.TryGetValue(key, out var v) ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0f;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
@@ -140,11 +139,10 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public List<AudioClip> played = new List<AudioClip>();
-        public bool isPlaying;
         public AudioClip lastPlayed => played.LastOrDefault();
-        public void Play() { played.Add(clip); isPlaying = true; }
+        public void Play() => played.Add(clip);
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => played.Add(oneShot);
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 
     public class AudioClip : Object

@@ -38,14 +38,12 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Collider collider;
-        public float distance;
         public Transform transform => collider.transform;
     }
 
@@ -147,7 +145,7 @@ namespace UnityEngine
                 if (t < 0) t = -b + Math.Sqrt(disc);
                 if (t < 0 || t >= best) continue;
                 best = t;
-                hitInfo = new RaycastHit { collider = c, distance = (float)t, point = ray.origin + ray.direction * (float)t };
+                hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * (float)t };
             }
             return best < double.MaxValue;
         }
