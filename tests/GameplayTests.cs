@@ -191,9 +191,11 @@ public class GameplayTests
         Start();
         Mission(1);
         Assert.True(Active("Helicopter"));
+        var rotor = Find("Rotor").transform.rotation;
         Assert.False(Active("Agent"));
         Assert.False(Active("Controls"));
         Do("wait 4");
+        Assert.NotEqual(rotor, Find("Rotor").transform.rotation);
         Assert.True(Active("Agent"));
         Assert.False(Get<AgentMovement>("Agent").enabled);
         Do("wait 4");
