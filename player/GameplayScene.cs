@@ -397,7 +397,7 @@ static partial class Scenes
         sound.Play();
         Anim(heli, new[] { State("landing", 6f, false, (4f, "AgentEnabler"), (4.5f, "AudioSouceDisabler")) });
         Obj("Body", heli);
-        Add<ParticleFX01.Rotating>(Obj("Rotor", heli)).rotationSpeed = new Vector3(0, 720, 0);
+        Add<ParticleFX01.Rotating>(Obj("Rotor", heli)).rotationSpeed = new Vector3(0, 500, 0);
         Obj("Door", heli);
         Obj("Passenger", heli);
         Obj("RescueSign", heli, false);
