@@ -467,7 +467,7 @@ static partial class Scenes
         }
         else if (type == 1 && id == 2)
         {
-            Obstacle(m, first, mc);
+            Obstacle(m, first);
         }
         else if (type == 1 && id == 3)
         {
@@ -518,7 +518,7 @@ static partial class Scenes
     }
 
     // An obstacle in the way that the agent shoots down; it wakes the first group behind it.
-    static void Obstacle(GameObject mission, GameObject group, MissionController mc)
+    static void Obstacle(GameObject mission, GameObject group)
     {
         var obstacle = Obj("Obstacle", mission, true, 3, 0, 14);
         obstacle.tag = "Obstacles";
@@ -529,7 +529,6 @@ static partial class Scenes
         health.destroyEffect = Obj("ObstacleDebris", mission, false);
         obstacles.Add(health);
         group.SetActive(false);
-        mc.zombieSpawners[0] = group.transform;
     }
 
     // An enemy soldier or vehicle: a body, an attack range (trigger) and a health bar at child 0, 1.
