@@ -183,7 +183,6 @@ public class WeaponTests
     {
         Survival(3);
         var soldier = Find("Soldier");
-        var life = soldier.GetComponent<EnemyLife>();
         var target = Get<SaveTargetFormEnemy>("SaveTarget");
         for (int i = 0; i < 30 && !Active("UnderAttack"); i++)
         {
@@ -207,7 +206,6 @@ public class WeaponTests
 
         AimAt(soldier);
         Do("click GameManager Missile", "click Shooter FireMissiles", "wait 1.5");
-        Assert.True(life.Health <= 0 || soldier == null);
         Assert.True(soldier == null);
     }
 

@@ -38,12 +38,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, inScene, kept;
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name = "New Game Object") : this(name, true)
         {
-            this.name = name;
-            transform = new Transform { owner = this };
-            components.Add(transform);
-            Engine.Join(this);
         }
 
         internal GameObject(string name, bool join)
