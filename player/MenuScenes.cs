@@ -115,7 +115,7 @@ static partial class Scenes
         levels.loadingScreen = Obj("LoadingScreen", canvas, false);
         Text("LoadingText", levels.loadingScreen, "LOADING...");
 
-        Store(canvas);
+        Store(canvas, cash, gold);
 
         var video = Obj("VidTutorial", canvas, false);
         var intro = Add<GameplayVidTutorialHandler>(video);
@@ -159,12 +159,13 @@ static partial class Scenes
         return button;
     }
 
-    static void Store(GameObject canvas)
+    // The store counts its balances in the menu header's texts.
+    static void Store(GameObject canvas, TextMeshProUGUI cash, TextMeshProUGUI gold)
     {
         var panel = Obj("Store", canvas, false);
         var store = Add<StoreHandler>(panel);
-        store.haveCash = Text("HaveCash", panel);
-        store.haveGold = Text("HaveGold", panel);
+        store.haveCash = cash;
+        store.haveGold = gold;
         store.haveMissile = Text("HaveMissile", panel);
         store.haveShield = Text("HaveShield", panel);
         store.storeItems = new GameObject[4];

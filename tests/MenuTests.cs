@@ -72,7 +72,7 @@ public class MenuTests
     [Fact]
     public void BuyingAnAgentTakesThePriceCountsTheCashDownAndSelectsIt()
     {
-        Start(("haveCash", 12000));
+        Start(("haveCash", 12000), ("haveGold", 20));
         Do("click MainMenu BtnAgentSelection 2");
         Assert.True(Active("BtnUnlock"));
         Assert.Equal("$7,000", Text("BuyingAmount"));
@@ -90,6 +90,12 @@ public class MenuTests
         Assert.True(Active("AlertDialog"));
         Assert.Equal(0, PlayerPrefs.GetInt("Agent3"));
         Assert.Equal(1, PlayerPrefs.GetInt("SAgent"));
+
+        // cash bought in the store: the header counts on from what the store showed
+        Do("click Store SetActive true", "click Store BtnOnStoreItemClick 1", "click Store btnOnYesClick", "wait 4", "click Store SetActive false");
+        Do("click MainMenu AgentBuyComfirmationDialog", "click MainMenu AgentBuyOnYesClick", "wait 2");
+        Assert.Equal("7000", Text("Cash"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Agent3"));
         Do("click MainMenu BtnAgentSelection 1");
         Assert.Equal(0, PlayerPrefs.GetInt("SAgent"));
     }
@@ -131,8 +137,8 @@ public class MenuTests
         Do("click Store BtnOnStoreItemClick 0", "click Store btnOnYesClick", "wait 2");
         Assert.Equal(10, PlayerPrefs.GetInt("haveGold"));
         Assert.Equal(25000, PlayerPrefs.GetInt("haveCash"));
-        Assert.Equal("10", Text("HaveGold"));
-        Assert.Equal("25000", Text("HaveCash"));
+        Assert.Equal("10", Text("Gold"));
+        Assert.Equal("25000", Text("Cash"));
 
         Do("click Store BtnOnTypeClick 2", "click Store BtnOnStoreItemClick 3");
         Assert.Equal("logo_big_missiles", Image("Logo").sprite.name);
