@@ -304,8 +304,7 @@ public class LevelSelectionManager : MonoBehaviour
     }
     /// <summary>
     /// Starts browsing at the player's saved progress for the chosen type and computes that
-    /// mission's rewards. Rewards are set only here, not when the player browses with Next or
-    /// Previous.
+    /// mission's rewards. BtnPlay sets them again for the mission reached with Next or Previous.
     /// </summary>
     public void OnMissionSelection_Enable()
     {
@@ -363,6 +362,9 @@ public class LevelSelectionManager : MonoBehaviour
     }
     public void BtnPlay()
     {
+        // The mission played pays its own rewards.
+        rewardedCash = int.Parse(new[] { tutorialCash_R, survivalCash_R, rescueCash_R }[selectedMissionTypeID][selectedMissionID]);
+        rewardedGold = int.Parse(new[] { tutorialGold_R, survivalGold_R, rescueGold_R }[selectedMissionTypeID][selectedMissionID]);
         StartCoroutine(LoadLevel());
     }
 

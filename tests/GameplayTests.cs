@@ -59,6 +59,9 @@ public class GameplayTests
         }
         Assert.True(Active("MissionComplete"));
         Assert.Equal(3, PlayerPrefs.GetInt("C_SurvivalMission"));
+        // the browsed mission pays its own rewards
+        Assert.Equal(1500, PlayerPrefs.GetInt("haveCash"));
+        Assert.Equal(15, PlayerPrefs.GetInt("haveGold"));
     }
 
     [Fact]
