@@ -90,11 +90,18 @@ public class GameManager : MonoBehaviour {
 		MissileFireButton.SetActive (false);
 		GunFireButton.SetActive (true);
 		BombFireButton.SetActive (false);
+
+        GunSelectionButton.GetComponent<Image>().sprite = GunFireButtonSprite1;
+        MissileSelectionButton.GetComponent<Image>().sprite = MissileFireButtonSprite2;
+        BombSelectionButton.GetComponent<Image>().sprite = BombFireButtonSprite2;
+        GunMagzinRefillImage.sprite = RefillSelectedSprite;
+        MissileMagzinRefillImage.sprite = RefillUnSelectedSprite;
+        BombMagzinRefillImage.sprite = RefillUnSelectedSprite;
     }
 
     public void Missile()
     {
-        // Missile mode shows its crosshair and hides the bomb one; selection sprites stay as they were.
+        // Missile mode shows its crosshair, hides the bomb one and selects the missile sprites.
         GameplayEventTrigerer.Instance.isFiring(2);
 
         ShootImprovedTracer.BombEnabled = false;
@@ -111,6 +118,13 @@ public class GameManager : MonoBehaviour {
         MissileFireButton.SetActive(true);
         GunFireButton.SetActive(false);
         BombFireButton.SetActive(false);
+
+        GunSelectionButton.GetComponent<Image>().sprite = GunFireButtonSprite2;
+        MissileSelectionButton.GetComponent<Image>().sprite = MissileFireButtonSprite1;
+        BombSelectionButton.GetComponent<Image>().sprite = BombFireButtonSprite2;
+        GunMagzinRefillImage.sprite = RefillUnSelectedSprite;
+        MissileMagzinRefillImage.sprite = RefillSelectedSprite;
+        BombMagzinRefillImage.sprite = RefillUnSelectedSprite;
     }
 
     public void BombPaveway()

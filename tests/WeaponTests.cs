@@ -27,11 +27,13 @@ public class WeaponTests
         Assert.True(Active("CrossHair") && Active("GunFireButton"));
         Assert.False(Active("BombCrossHair") || Active("BombFireButton"));
         Assert.False(ShootImprovedTracer.BombEnabled);
+        Assert.Equal(new[] { "gun_selected", "bomb", "refill_selected", "refill" }, new[] { "GunSelect", "BombSelect", "GunRefill", "BombRefill" }.Select(n => Image(n).sprite.name));
 
         Do("click GameManager BombPaveway", "click GameManager Missile", "wait 0.2");
         Assert.True(Active("MissileCrossHair") && Active("MissileFireButton"));
         Assert.False(Active("BombCrossHair") || Active("GunFireButton"));
         Assert.Equal(1f, Image("MissilePart").color.a);
+        Assert.Equal(new[] { "missile_selected", "bomb", "refill_selected", "refill" }, new[] { "MissileSelect", "BombSelect", "MissileRefill", "BombRefill" }.Select(n => Image(n).sprite.name));
     }
 
     [Fact]
