@@ -109,7 +109,7 @@ public static class Player
         Debug.Log("No method " + method + " on " + name);
     }
 
-    // That object and those under it: active or not, texts, image fill and sprite, buttons, states.
+    // That object and those under it: active or not, texts, image fill and sprite, buttons, states, sounds.
     static void Show(GameObject g, string indent)
     {
         string line = indent + g.name + (g.activeSelf ? "" : " (inactive)");
@@ -120,6 +120,7 @@ public static class Player
             if (c is Button button) line += button.interactable ? " interactable" : " not interactable";
             if (c is Animator animator) line += " state " + animator.state;
             if (c is Camera camera) line += " field of view " + camera.fieldOfView;
+            if (c is AudioSource audio) line += " [sound" + (audio.enabled ? "" : " off") + (audio.mute ? " muted" : "") + (audio.lastPlayed != null ? " played " + audio.lastPlayed.name : "") + "]";
             if (c is Collider && Camera.main != null && g.activeInHierarchy)
             {
                 var p = Camera.main.WorldToScreenPoint(g.transform.position);
