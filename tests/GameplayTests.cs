@@ -81,15 +81,20 @@ public class GameplayTests
     [Fact]
     public void TheAgentShootsTheNearestZombieAndCountsItsKills()
     {
-        Survival(1);
-        Do("wait 3");
-        Assert.Equal("firing", State("Agent"));
-        Assert.True(int.Parse(Text("AmmoText")) < 100);
-        var group = Find("Zombies").transform;
-        for (int i = 0; i < 30 && Enumerable.Range(0, group.childCount).Any(c => group.GetChild(c).gameObject.activeSelf); i++)
+        // survival mission 7: running zombies, two rows deep
+        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 6));
+        Do("click LevelSelectionManager BtnMissionOnClick 1", "click MissionSelection SetActive true", "click LevelSelectionManager BtnPlay");
+        var group = In("Survival7", "Zombies").transform;
+        var bars = Enumerable.Range(0, group.childCount).Select(c => group.GetChild(c).GetComponent<Exploder.Examples.EnemyDamage>().healthBar).ToList();
+        for (int i = 0; i < 600 && bars.All(b => b.fillAmount == 1); i++)
         {
-            Do("wait 0.5");
+            Do("wait 0");
         }
+        // a round strikes the first zombie it meets, and that one only
+        Assert.Equal(new[] { 0.7f }, bars.Select(b => b.fillAmount).Where(f => f < 1));
+        Assert.Equal("firing", State("Agent"));
+        Assert.Equal("99", Text("AmmoText"));
+        CoverWhile(() => Enumerable.Range(0, group.childCount).Any(c => group.GetChild(c).gameObject.activeSelf), 30);
         var agent = Get<AgentMovement>("Agent");
         Assert.True(agent.zombieKills > 0);
         Assert.True(Get<GameManager>("GameManager").dieZombieCounter >= agent.zombieKills);
@@ -226,10 +231,7 @@ public class GameplayTests
         Assert.Equal(new Vector3(6, 0, 44), Find("Helicopter").transform.position);
         Do("wait 6");
         Assert.All(civilians, c => Assert.True(Vector3.Distance(c.transform.position, Find("Agent").transform.position) < 6));
-        for (int i = 0; i < 120 && !Active("MissionComplete"); i++)
-        {
-            Do("wait 1");
-        }
+        CoverWhile(() => !Active("MissionComplete"));
         Assert.True(Active("MoreZombies"));
         Assert.Equal(3, PlayerPrefs.GetInt("civilionCounter"));
         Assert.Equal(3, PlayerPrefs.GetInt("C_RescueMission"));

@@ -65,6 +65,23 @@ static class Play
         Do(FormattableString.Invariant($"drag {-way.x * 20} {-way.z * 20}"));
     }
 
+    // Plays on while the condition holds, the drone covering the agent as a user would: short gatling
+    // bursts at the zombie nearest to him.
+    public static void CoverWhile(Func<bool> going, int seconds = 120)
+    {
+        for (int i = 0; i < seconds && going(); i++)
+        {
+            var agent = Find("Agent").transform.position;
+            var zombie = GameObject.FindGameObjectsWithTag("Exploder").OrderBy(z => Vector3.Distance(z.transform.position, agent)).FirstOrDefault();
+            if (zombie != null && Vector3.Distance(zombie.transform.position, agent) < 20)
+            {
+                AimAt(zombie);
+                Do("click Shooter ClickedFireGun", "wait 0.5", "click Shooter DeSelectFireGun");
+            }
+            Do("wait 0.5");
+        }
+    }
+
     public static void TapOn(GameObject target)
     {
         var p = Camera.main.WorldToScreenPoint(target.transform.position);

@@ -186,10 +186,7 @@ public class WeaponTests
         Survival(3);
         var soldier = Find("Soldier");
         var target = Get<SaveTargetFormEnemy>("SaveTarget");
-        for (int i = 0; i < 30 && !Active("UnderAttack"); i++)
-        {
-            Do("wait 1");
-        }
+        CoverWhile(() => !Active("UnderAttack"), 30);
         Assert.True(Active("UnderAttack"));
         Do("wait 2.1");
         Assert.True(target.Health < 100);
@@ -217,10 +214,7 @@ public class WeaponTests
         Survival(3);
         var soldier = Find("Soldier");
         var target = Get<SaveTargetFormEnemy>("SaveTarget");
-        for (int i = 0; i < 30 && !Active("UnderAttack"); i++)
-        {
-            Do("wait 1");
-        }
+        CoverWhile(() => !Active("UnderAttack"), 30);
         for (int i = 0; i < 60 && Vector3.Distance(target.transform.position, soldier.transform.position) < 11; i++)
         {
             Do("wait 1");

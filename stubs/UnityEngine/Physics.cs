@@ -80,19 +80,24 @@ namespace UnityEngine
         internal static void Step(List<GameObject> live)
         {
             var all = Active(live).ToList();
-            var now = new HashSet<(Collider, Collider)>();
+            var met = new List<(float time, (Collider, Collider) pair)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.Body, rb = b.Body;
                     if (ra == null && rb == null || ra == rb || ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
-                    if (!Touch(a, b)) continue;
+                    float time = Touch(a, b);
+                    if (time > 1) continue;
                     // the moving body hears of the contact first
-                    now.Add(ra != null && (a.transform.position - a.lastPosition).sqrMagnitude >= (b.transform.position - b.lastPosition).sqrMagnitude || rb == null ? (a, b) : (b, a));
+                    met.Add((time, ra != null && (a.transform.position - a.lastPosition).sqrMagnitude >= (b.transform.position - b.lastPosition).sqrMagnitude || rb == null ? (a, b) : (b, a)));
                 }
-            foreach (var pair in now)
+            var now = new HashSet<(Collider, Collider)>();
+            // in the order they are met along the paths; an object that an earlier contact deactivated meets nothing more
+            foreach (var (_, pair) in met.OrderBy(m => m.time))
             {
+                if (!pair.Item1.gameObject.activeInHierarchy || !pair.Item2.gameObject.activeInHierarchy) continue;
+                now.Add(pair);
                 var back = (pair.Item2, pair.Item1);
                 bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
                 bool known = contacts.Contains(pair) || contacts.Contains(back);
@@ -118,16 +123,20 @@ namespace UnityEngine
             Engine.SendMessage(to.gameObject, message, trigger ? other : new Collision { collider = other });
         }
 
-        // Nearest distance of the two spheres over the frame's motion, both moving straight.
-        static bool Touch(Collider a, Collider b)
+        // When in the frame (0 to 1) the two spheres first touch, both moving straight; infinity if they don't.
+        static float Touch(Collider a, Collider b)
         {
             Vector3 start = a.lastPosition - b.lastPosition, end = a.transform.position - b.transform.position;
             var d = end - start;
-            float t = d.sqrMagnitude < 1e-9f ? 1 : Mathf.Clamp(-Vector3.Dot(start, d) / d.sqrMagnitude, 0, 1);
-            double r = a.Radius + b.Radius;
-            var p = start + d * t;
-            return (double)p.x * p.x + (double)p.y * p.y + (double)p.z * p.z <= r * r;
+            double r = a.Radius + b.Radius, apart = Dot(start, start) - r * r, along = Dot(start, d), moved = Dot(d, d);
+            if (apart <= 0) return 0;
+            double disc = along * along - moved * apart;
+            if (along >= 0 || disc < 0) return float.PositiveInfinity;
+            double t = (-along - Math.Sqrt(disc)) / moved;
+            return t <= 1 ? (float)t : float.PositiveInfinity;
         }
+
+        static double Dot(Vector3 u, Vector3 v) => (double)u.x * v.x + (double)u.y * v.y + (double)u.z * v.z;
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
