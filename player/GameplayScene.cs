@@ -502,6 +502,8 @@ static partial class Scenes
         var nav = Add<NavMeshAgent>(zombie);
         nav.speed = 7f;
         nav.stoppingDistance = 1.5f;
+        // as wide as its body: zombies keep clear of each other's explosion
+        nav.radius = 1f;
         var hit = State("hit", 0.4f, false, (0.02f, "IsEnemyStop"), (0.4f, "IsEnemyResume"));
         hit.next = "walk";
         Anim(zombie, new[] { State("walk", 1f, true), State("attack", 1f, true, (0.5f, "DamageOnAgent")), hit });

@@ -1,10 +1,13 @@
 // Stand-in for UnityEngine.AI.NavMeshAgent: moves its transform straight toward the destination at
-// its speed, facing it, on the ground plane.
+// its speed, facing it, on the ground plane, keeping its radius clear of the other agents.
+using System.Collections.Generic;
+
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
+        public float radius = 0.5f;
         public float stoppingDistance;
         public bool isStopped;
         public bool hasPath;
@@ -29,7 +32,7 @@ namespace UnityEngine.AI
 
         static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
-        internal void Move(float dt)
+        internal void Move(float dt, List<NavMeshAgent> agents)
         {
             velocity = Vector3.zero;
             if (!enabled || isStopped || !hasPath || remainingDistance <= stoppingDistance || dt == 0) return;
@@ -38,6 +41,13 @@ namespace UnityEngine.AI
             velocity = way.normalized * speed;
             transform.rotation = Quaternion.LookRotation(way);
             transform.position += way.normalized * step;
+            // avoidance: a moving agent gives way to the others, stepping out of their radius
+            foreach (var other in agents)
+            {
+                var apart = Flat(transform.position - other.transform.position);
+                if (other != this && other.enabled && apart.magnitude < radius + other.radius)
+                    transform.position += apart.normalized * (radius + other.radius - apart.magnitude);
+            }
         }
     }
 }

@@ -87,7 +87,8 @@ namespace UnityEngine
             RunCoroutines();
             live = Live().ToList();
             Physics.Place(live);
-            foreach (var agent in live.SelectMany(g => g.components.OfType<NavMeshAgent>()).ToList()) agent.Move(Time.deltaTime);
+            var agents = live.SelectMany(g => g.components.OfType<NavMeshAgent>()).ToList();
+            foreach (var agent in agents) agent.Move(Time.deltaTime, agents);
             foreach (var body in live.SelectMany(g => g.components.OfType<Rigidbody>()).ToList()) body.transform.position += body.velocity * Time.deltaTime;
             Physics.Step(live);
             foreach (var animator in live.SelectMany(g => g.components.OfType<Animator>()).ToList()) animator.Advance(Time.deltaTime);
