@@ -79,23 +79,31 @@ public class FlowTests
     [Fact]
     public void DialogsShowTheirLinesAndCloseAfterTheirTime()
     {
-        Survival(1);
+        // survival MISSION 1: no zombie comes near during the helicopter's landing, so no other line opens
+        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 1));
+        Mission(1, "click LevelSelectionManager BtnBackPrevious");
+        Assert.True(Active("Survival1"));
         var events = Get<GameplayEventTrigerer>("GameplayEventTrigerer");
         string line = Text("Message");
         Assert.Contains(line, events.onStartMessages);
-        Do("wait 5");
-        Assert.False(Active("SpeechDialog") && Text("Message") == line);
+        Do("wait 3.5");
+        Assert.True(Active("SpeechDialog"));
+        Do("wait 1");
+        Assert.False(Active("SpeechDialog"));
 
-        // other lines (a zombie's approach, a hurt agent) may come at any time: each is closed first
-        Do("click GameplayEventTrigerer SpeechDialogDisabler", "click GameplayEventTrigerer ShowHurtDialog 3");
+        Do("click GameplayEventTrigerer ShowHurtDialog 3");
         Assert.Equal("Help me!", Text("Message"));
-        Do("wait 3");
-        Assert.False(Active("SpeechDialog") && Text("Message") == "Help me!");
-        Do("click GameplayEventTrigerer SpeechDialogDisabler", "click Agent TriggerInGameDialog");
+        Do("wait 2.5");
+        Assert.True(Active("SpeechDialog"));
+        Do("wait 1");
+        Assert.False(Active("SpeechDialog"));
+        Do("click Agent TriggerInGameDialog");
         line = Text("Message");
         Assert.Contains(line, events.inGameplayMessgaes);
-        Do("wait 5");
-        Assert.False(Active("SpeechDialog") && Text("Message") == line);
+        Do("wait 4.5");
+        Assert.True(Active("SpeechDialog"));
+        Do("wait 1");
+        Assert.False(Active("SpeechDialog"));
     }
 
     [Fact]
