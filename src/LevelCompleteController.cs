@@ -105,8 +105,8 @@ public class LevelCompleteController : MonoBehaviour
             // A 0.001 s wait amounts to about one frame per step of 10.
             yield return new WaitForSeconds(0.001f);
         }
-        // Pauses the game once the cash count ends; scaled waits, such as GoldsCounter's, stop
-        // advancing after this.
+        // Pauses the game once the cash count ends; GoldsCounter waits in real time, so it
+        // still counts to its end.
         Time.timeScale = 0;
         ConsoliAds.Instance.ShowInterstitial(2);
         btnContinue.SetActive(true);
@@ -123,7 +123,7 @@ public class LevelCompleteController : MonoBehaviour
             AudioManager.Instance.CoinSoundEffect();
             coins_text.text = counter1.ToString();
 
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSecondsRealtime(0.1f);
         }
         yield return null;
     }

@@ -29,6 +29,8 @@ public class GameplayTests
     public void TheAgentWalksTheRouteAndTheMissionCompletes()
     {
         Survival(1, ("haveCash", 100));
+        // a gold reward that counts on after the cash count has stopped time
+        Get<GameplayEventTrigerer>("GameplayEventTrigerer").rewardedGold = 40;
         for (int i = 0; i < 120 && !Active("MissionComplete"); i++)
         {
             Do("wait 1");
@@ -41,7 +43,7 @@ public class GameplayTests
         Assert.Equal(1600, PlayerPrefs.GetInt("haveCash"));
         Do("wait 10");
         Assert.Equal("1500", Text("CompleteCash"));
-        Assert.Equal("15", Text("CompleteGold"));
+        Assert.Equal("40", Text("CompleteGold"));
         Assert.Equal(0, Time.timeScale);
         Assert.True(Active("BtnContinue"));
         Assert.False(Active("HUD"));

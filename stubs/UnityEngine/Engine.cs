@@ -73,6 +73,7 @@ namespace UnityEngine
         {
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
+            Time.realtime += FrameTime;
             Time.frameCount++;
             var live = Live().ToList();
             var behaviours = live.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
@@ -204,12 +205,13 @@ namespace UnityEngine
             if (!more) { coroutines.Remove(c); return; }
             c.frame = Time.frameCount + 1;
             c.due = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            c.realDue = c.routine.Current is WaitForSecondsRealtime r ? Time.realtime + r.seconds : 0;
         }
 
         static void RunCoroutines()
         {
             foreach (var c in coroutines.ToList())
-                if (coroutines.Contains(c) && c.frame <= Time.frameCount && c.due <= Time.time + 1e-5f) Resume(c);
+                if (coroutines.Contains(c) && c.frame <= Time.frameCount && c.due <= Time.time + 1e-5f && c.realDue <= Time.realtime + 1e-5f) Resume(c);
         }
 
         internal static void Destroy(Object obj, float t)
@@ -307,6 +309,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal int frame;
         internal float due;
+        internal float realDue;
     }
 
     public class WaitForSeconds
@@ -315,12 +318,20 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    // Unlike WaitForSeconds, runs on in real time while timeScale is 0.
+    public class WaitForSecondsRealtime
+    {
+        internal float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     public static class Time
     {
         public static float deltaTime;
         public static float timeScale = 1f;
         public static float time;
         public static int frameCount;
+        internal static float realtime;
     }
 }
 
