@@ -331,9 +331,9 @@ public class LevelSelectionManager : MonoBehaviour
             rewardedGold = int.Parse(rescueGold_R[selectedMissionID]);
         }
 
-        // Previous is hidden even when the saved index is above 0. Next is left in whatever state
-        // it had before.
-        btnPrevious.SetActive(false);
+        // Previous shows above the first mission and Next below the last.
+        btnPrevious.SetActive(selectedMissionID > 0);
+        btnNext.SetActive(selectedMissionID < new[] { tutorialMissionCounter, survivallMissionCounter, rescueMissionCounter }[selectedMissionTypeID].Length - 1);
 
         if (selectedMissionTypeID == 0)
         {

@@ -167,11 +167,13 @@ public class MenuTests
     [Fact]
     public void MissionSelectionStartsAtTheSavedMissionBrowsesAndPlays()
     {
-        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 7));
+        Start(("C_TutorialMission", 2), ("C_SurvivalMission", 8));
         Do("click LevelSelectionManager BtnMissionOnClick 1", "click MissionSelection SetActive true");
-        Assert.Equal("MISSION 8", Text("MissionCount"));
-        Assert.Equal("4500", Text("RewardCash"));
-        Do("click LevelSelectionManager BtnNextClick");
+        Assert.Equal("MISSION 9", Text("MissionCount"));
+        Assert.Equal("5000", Text("RewardCash"));
+        // the last mission offers no Next
+        Assert.False(Active("BtnNext"));
+        Do("click LevelSelectionManager BtnBackPrevious", "click LevelSelectionManager BtnNextClick");
         Assert.Equal("MISSION 9", Text("MissionCount"));
         Assert.False(Active("BtnNext"));
         Do("click LevelSelectionManager BtnBackPrevious", "click LevelSelectionManager BtnBackPrevious");
