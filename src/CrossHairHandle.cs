@@ -83,9 +83,9 @@ public class CrossHairHandle : MonoBehaviour {
             {
 
                 crossHairParts[i].color = Color.white;
-                // At part index 4 the missile look is reapplied if missile mode was active, which
-                // dims every part back to 0.25. This needs at least five parts.
-                if (i == 4)
+                // At the last part the missile look is reapplied if missile mode was active, which
+                // dims every part back to 0.25.
+                if (i == crossHairParts.Length - 1)
                 {
                     if (missilePart.color.a == 1)
                     {

@@ -132,6 +132,8 @@ public class MMEventTriggerr : MonoBehaviour
     public void CollapeAgents()
     {
         selectedAgentImage.GetComponent<Animator>().SetBool("isOpen",true);
+        // A close still pending from the start or an earlier open gives way to this one.
+        CancelInvoke("UnCollapeAgents");
         Invoke("UnCollapeAgents",12);
     }
 

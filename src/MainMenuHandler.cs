@@ -214,7 +214,7 @@ public class MainMenuHandler : MonoBehaviour
                     selectedAgentImage.sprite = agentsSprites[1];
                 }
                
-
+                selectedLogo.SetActive(true);
                 btnUnlock.SetActive(false);
                 PlayerPrefs.SetInt("SAgent", 1);
             }
@@ -245,7 +245,7 @@ public class MainMenuHandler : MonoBehaviour
                     selectedAgentImage.sprite = agentsSprites[2];
                 }
                
-
+                selectedLogo.SetActive(true);
                 btnUnlock.SetActive(false);
                 PlayerPrefs.SetInt("SAgent", 2);
             }

@@ -102,13 +102,13 @@ public class MissionController : MonoBehaviour
 
     /// <summary>
     /// Spawns civilians from the pool near the agent's start, offset on X in [0,5) and on Z in
-    /// [0,1). With the int overload, the Z offset is always 0.
+    /// [0,1).
     /// </summary>
     public void SpawnCivilian(int civilians)
     {
         for(int i=0;i< civilians;i++)
         {
-            pooler.InstantiateAPS("civilian",new Vector3(agentPosition.transform.position.x + Random.RandomRange(0 ,5), agentPosition.transform.position.y, agentPosition.transform.position.z+Random.RandomRange(0 , 1)),Quaternion.identity);
+            pooler.InstantiateAPS("civilian",new Vector3(agentPosition.transform.position.x + Random.RandomRange(0f ,5f), agentPosition.transform.position.y, agentPosition.transform.position.z+Random.RandomRange(0f , 1f)),Quaternion.identity);
         }
     }
 
