@@ -216,7 +216,6 @@ public class AgentMovement : MonoBehaviour
 
                 gameObject.transform.LookAt(_targetEnemy);
                 GameObject bullet_Handler = Pooler.InstantiateAPS("agent_bullet", bulletSpawnPoint.position, bulletSpawnPoint.rotation);
-                Rigidbody bullet_Instance_RB = bullet_Handler.GetComponent<Rigidbody>();
                 // The pooled bullet's velocity is set directly, not added as a force: the spawn
                 // point's forward direction times bullet_forward_force.
                 bullet_Handler.GetComponent<Rigidbody>().velocity = bulletSpawnPoint.forward * bullet_forward_force;

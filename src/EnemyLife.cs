@@ -131,7 +131,7 @@ public class EnemyLife : MonoBehaviour {
         {
             if (other.gameObject.tag == "SpyTarget")
             {
-                Debug.Log(" this.gameObject   :   " +  this.gameObject.name);
+                Debug.Log(" this.gameObject   :   " +  gameObject.name);
 
                 if (gameObject.transform.GetChild(4).gameObject.GetComponent<CheckCameraVisible>())
                 {
@@ -183,7 +183,7 @@ public class EnemyLife : MonoBehaviour {
         if (temp.gameObject)
         {
             FireAudioSource.PlayOneShot(FireAudioClip);
-            GameObject fireObj = Instantiate(EnemyGunFireEffect, transform.position, transform.rotation);
+            Instantiate(EnemyGunFireEffect, transform.position, transform.rotation);
             // With ReloadTime 2 and Demage 10, the target loses 10 health every 2 seconds while
             // the loop runs.
             temp.gameObject.GetComponent<SaveTargetFormEnemy>().Health -= Demage;

@@ -100,7 +100,7 @@ public class EnemyMovement : MonoBehaviour
                 // Stop attacking and follow the player
                 if (isWalk || !GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("walk"))
                 {
-                    agent.SetDestination(player.GetComponent<Transform>().position); // Update the destination to the player's position
+                    agent.SetDestination(player.position); // Update the destination to the player's position
                     if (enemy.enemyBehaviour == EnemyBehaviour.Walk)
                     {
                         if (!GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("walk"))
@@ -123,7 +123,7 @@ public class EnemyMovement : MonoBehaviour
 
                         gameObject.GetComponent<NavMeshAgent>().isStopped = false;
                     }
-                    else if (gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("hit"))
+                    else
                     {
 
                         gameObject.GetComponent<NavMeshAgent>().isStopped = true;

@@ -50,7 +50,6 @@ public class GameManager : MonoBehaviour {
     void Start() {
         // Resets time scale in case a previous scene left the game paused.
         Time.timeScale = 1;
-        float GlobalTimeValue = TimeValueInChallenge / 100f;
 
         IsGun = true;
 
@@ -168,10 +167,7 @@ public class GameManager : MonoBehaviour {
 
     public void SetFiringState(bool fireState)
     {
-        if(fireState)
-            isFiring = fireState; 
-        else
-            isFiring = fireState; 
+        isFiring = fireState;
     }
 
 }

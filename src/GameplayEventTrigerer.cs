@@ -218,11 +218,7 @@ public class GameplayEventTrigerer : MonoBehaviour
 
             // Float steps of 0.02 may leave the total just under 1 after 50 additions, which adds
             // one more 0.3 second step before the gauge is forced to 1.
-            if (currCountdownValue1 < 1f)
-            {
-
-            }
-            else
+            if (currCountdownValue1 >= 1f)
             {
                 BigMissileReFillTimer.fillAmount = 1f;
                 bigMissileDisbler.SetActive(false);
@@ -346,11 +342,7 @@ public class GameplayEventTrigerer : MonoBehaviour
             yield return new WaitForSeconds(time);
             currCountdownValue-= 0.1f;
             shieldBar.fillAmount = currCountdownValue;
-            if (currCountdownValue > 0)
-            {
-
-            }
-            else
+            if (currCountdownValue <= 0)
             {
                 shield.SetActive(false);
                 shieldBar.gameObject.SetActive(false);

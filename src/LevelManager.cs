@@ -44,7 +44,7 @@ public class LevelManager
             {
                 instance = new LevelManager();
             }
-            return LevelManager.instance;
+            return instance;
         }
 
     }

@@ -111,10 +111,9 @@ public class MMEventTriggerr : MonoBehaviour
             // records the unlock.
             PlayerPrefs.SetInt("haveCash", PlayerPrefs.GetInt("haveCash") - m_spentCash);
 
-            int spentCash = m_spentCash;
-            print(spentCash +" buying Amount");
+            print(m_spentCash +" buying Amount");
 
-            StartCoroutine(CoinsCounter(spentCash,haveCashTM,MainMenuHandler.Instance.onClickID));
+            StartCoroutine(CoinsCounter(m_spentCash,haveCashTM,MainMenuHandler.Instance.onClickID));
         } else {
             //  trigger error panel
             print("unable to buy you.");

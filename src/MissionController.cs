@@ -108,7 +108,7 @@ public class MissionController : MonoBehaviour
     {
         for(int i=0;i< civilians;i++)
         {
-            pooler.InstantiateAPS("civilian",new Vector3(agentPosition.transform.position.x + Random.RandomRange(0f ,5f), agentPosition.transform.position.y, agentPosition.transform.position.z+Random.RandomRange(0f , 1f)),Quaternion.identity);
+            pooler.InstantiateAPS("civilian",new Vector3(agentPosition.transform.position.x + Random.Range(0f ,5f), agentPosition.transform.position.y, agentPosition.transform.position.z+Random.Range(0f , 1f)),Quaternion.identity);
         }
     }
 

@@ -6,8 +6,7 @@ public class ParticleDespawn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		timer += Time.deltaTime;
-		float durr = this.gameObject.GetComponent<ParticleSystem>().duration;
-		Durration = durr;
+		Durration = GetComponent<ParticleSystem>().duration;
 		// Re-scheduled every frame; the first call's delay decides when it goes.
 		Destroy(gameObject,Durration);
 

@@ -42,7 +42,6 @@ public class Sense : MonoBehaviour
                 {
                     if (!agentMovement.agent.isStopped && multiKill)
                     { multiKill = false; }
-                    else { }
 
 
                     // In mission type 0 the agent idles instead of walking until C_TutorialMission

@@ -287,11 +287,11 @@ public class ShootImprovedTracer : MonoBehaviour
             // rack.
             if (MissileReFillTimer.fillAmount == 0)
             {
-                if (int.Parse(missileCounter.text.ToString()) != 0)
+                if (int.Parse(missileCounter.text) != 0)
                 {
                     if (PlayerPrefs.GetInt("haveMissiles") == 1)
                     {
-                        missileCounter.text = (int.Parse(missileCounter.text.ToString()) - 1).ToString();
+                        missileCounter.text = (int.Parse(missileCounter.text) - 1).ToString();
                     }
                     PlayerPrefs.SetInt("haveMissiles", (PlayerPrefs.GetInt("haveMissiles") - 1));
                     if (PlayerPrefs.GetInt("haveMissiles") != 0)
@@ -356,11 +356,11 @@ public class ShootImprovedTracer : MonoBehaviour
             {
                 BigMissileReFillTimer.fillAmount = 0;
 
-                if (int.Parse(bigMissileCounter.text.ToString()) != 0)
+                if (int.Parse(bigMissileCounter.text) != 0)
                 {
                     if (PlayerPrefs.GetInt("haveBigMissiles") == 1)
                     {
-                        bigMissileCounter.text = (int.Parse(bigMissileCounter.text.ToString()) - 1).ToString();
+                        bigMissileCounter.text = (int.Parse(bigMissileCounter.text) - 1).ToString();
                     }
                     PlayerPrefs.SetInt("haveBigMissiles", (PlayerPrefs.GetInt("haveBigMissiles") - 1));
                     if (PlayerPrefs.GetInt("haveBigMissiles") != 0)
@@ -415,9 +415,9 @@ public class ShootImprovedTracer : MonoBehaviour
     /// </summary>
     public void DecrementInMissile()
     {
-        if (int.Parse(missileCounter.text.ToString()) != 0)
+        if (int.Parse(missileCounter.text) != 0)
         {
-            missileCounter.text = (int.Parse(missileCounter.text.ToString()) - 1).ToString();
+            missileCounter.text = (int.Parse(missileCounter.text) - 1).ToString();
         }
     }
 

@@ -177,7 +177,7 @@ public class StoreHandler : MonoBehaviour
         // holds the reward and child 1 the price.
         rewardedAmount_ = int.Parse(storeItems[itemID].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text.Replace(",", string.Empty).Replace("x",string.Empty)); // Parse and store the reward amount.
         buyingAmount_ =int.Parse(storeItems[itemID].transform.GetChild(1).GetComponent<TextMeshProUGUI>().text.Replace(",", string.Empty).Replace("x", string.Empty)); // Parse and store the buying amount.
-        rewardedAmount.text= storeItems[itemID].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text.ToString();
+        rewardedAmount.text= storeItems[itemID].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
 
         if (selectionID == 0)
         {
@@ -227,11 +227,6 @@ public class StoreHandler : MonoBehaviour
         MMAudioManager.Instance.PlayBtnClickSoundEffect(Random.Range(0, MMAudioManager.Instance.clickSoundEffect.Length));
         int haveCashPrefs =  PlayerPrefs.GetInt("haveCash");
         int haveGoldPrefs =  PlayerPrefs.GetInt("haveGold");
-        int missilesPrefs =  PlayerPrefs.GetInt("haveMissiles");
-        int bigmissilesPrefs = PlayerPrefs.GetInt("haveBigMissiles");
-        int shieldBPrefs = PlayerPrefs.GetInt("shieldB");
-        int shieldSPrefs = PlayerPrefs.GetInt("shieldS");
-        int shieldGPrefs = PlayerPrefs.GetInt("shieldG");
 
 
 
@@ -339,11 +334,6 @@ public class StoreHandler : MonoBehaviour
                 notEnoughAmountDialog.SetActive(true);
             }
         }
-
-    }
-
-    void temp()
-    {
 
     }
 

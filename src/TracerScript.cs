@@ -22,20 +22,20 @@ public class TracerScript : MonoBehaviour {
     }
     private IEnumerator Despawn () {
         yield return new WaitForSeconds (despawnTime);
-        PoolingSystem.DestroyAPS (this.gameObject);
+        PoolingSystem.DestroyAPS (gameObject);
     }
     void OnCollisionEnter (Collision col) {
         if (col.gameObject.tag == "Exploder") {
             try {
                 // If the target has no EnemyDamage, the exception is caught and the tracer is
                 // still returned to the pool.
-                col.gameObject.GetComponent<Exploder.Examples.EnemyDamage> ().enemyHealth = col.gameObject.GetComponent<Exploder.Examples.EnemyDamage> ().enemyHealth - bulletDamage;
-            } catch (Exception e) {}
+                col.gameObject.GetComponent<Exploder.Examples.EnemyDamage> ().enemyHealth -= bulletDamage;
+            } catch (Exception) {}
             PoolingSystem.DestroyAPS (gameObject);
 
         } else if (col.gameObject.tag == "Obstacles") {
 
-            col.gameObject.GetComponent<ObstacleHealthController> ().obstacleHealth = col.gameObject.GetComponent<ObstacleHealthController> ().obstacleHealth - bulletDamage;
+            col.gameObject.GetComponent<ObstacleHealthController> ().obstacleHealth -= bulletDamage;
             PoolingSystem.DestroyAPS (gameObject);
         } else if (col.collider.gameObject.layer == 13) {
             PoolingSystem.DestroyAPS (gameObject);

@@ -78,8 +78,6 @@ public class TutorialController : MonoBehaviour
     private void HidePanel()
     {
         startGameplayPanel.SetActive(false);
-
-        startGameplayPanel.SetActive(false);
         heliCameras.SetActive(false);
         spawnerMission1.SetActive(true);
         mission1Controller.ActivateGameplay();

@@ -115,7 +115,6 @@ namespace UnityEngine
         static readonly System.Random rng = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float RandomRange(float min, float max) => Range(min, max);
         public static Vector3 insideUnitSphere
         {
             get
