@@ -107,17 +107,17 @@ public class AgentHealthHandler : MonoBehaviour
         }
         else
         {
-            int rnfSound = UnityEngine.Random.Range(0, 3);
-            if (rnfSound == 0)
+            int rndSound = UnityEngine.Random.Range(0, 3);
+            if (rndSound == 0)
             {
                 AudioManager.Instance.PlayHurtSoundEffect(6);
             }
-            else if (rnfSound == 1)
+            else if (rndSound == 1)
             {
                 AudioManager.Instance.PlayHurtSoundEffect(7);
 
             }
-            else if (rnfSound == 2)
+            else if (rndSound == 2)
             {
                 AudioManager.Instance.PlayHurtSoundEffect(8);
 

@@ -38,7 +38,6 @@ public class EnemyLife : MonoBehaviour {
 
     private AudioSource FireAudioSource;
     public static float FiringRate = 2.0f;
-    private GameObject temp;
     public GameObject EnemyGunFireEffect;
     public GameObject EnemyVehicleFireEffect;
     public GameObject EnemyTankFireEffect;
@@ -170,7 +169,7 @@ public class EnemyLife : MonoBehaviour {
                 AttackEnable = true;
                 // Only the first target entered is remembered; another SaveTarget entering later
                 // is ignored while attacking.
-                temp = other.gameObject;
+                target = other.gameObject;
                 InvokeRepeating("ReduceOpponentHealth", ReloadTime, ReloadTime);		//Invoking	ReduceOpponentHealth	for	Reducing	Save	Target's	Health
             }
         }
@@ -180,13 +179,13 @@ public class EnemyLife : MonoBehaviour {
     {
         // Unity's overloaded bool check turns false once the target is destroyed, so a dead target
         // stops taking damage.
-        if (temp.gameObject)
+        if (target)
         {
             FireAudioSource.PlayOneShot(FireAudioClip);
             Instantiate(EnemyGunFireEffect, transform.position, transform.rotation);
             // With ReloadTime 2 and Demage 10, the target loses 10 health every 2 seconds while
             // the loop runs.
-            temp.gameObject.GetComponent<SaveTargetFormEnemy>().Health -= Demage;
+            target.GetComponent<SaveTargetFormEnemy>().Health -= Demage;
         }
     }
 

@@ -91,7 +91,7 @@ public class GameplayEventTrigerer : MonoBehaviour
     public Image BigMissileReFillTimer;
     public GameObject bigMissileDisbler;
     public TextMeshProUGUI bigMissileCounter;
-    private float currCountdownValue1;
+    private float bigMissileFillValue;
     private float currCountdownValue;
 
     [Header ("Is Agent offScreen or OnScreen")]
@@ -99,7 +99,7 @@ public class GameplayEventTrigerer : MonoBehaviour
 
     //Shield Triggered 
     private bool isShieldsOpen;
-    private AsyncOperation asyncLoadLevel1;
+    private AsyncOperation asyncLoadGameplay;
     private AsyncOperation asyncLoadLevel;
 
     void Awake()
@@ -208,17 +208,17 @@ public class GameplayEventTrigerer : MonoBehaviour
     /// </summary>
     public IEnumerator ReloadBigMissile(float countdownValue = 0f)
     {
-        currCountdownValue1 = countdownValue;
-        while (currCountdownValue1 < 1f)
+        bigMissileFillValue = countdownValue;
+        while (bigMissileFillValue < 1f)
         {
             print("IN Loop");
             yield return new WaitForSeconds(0.3f);
-            currCountdownValue1 += 0.02f;
-            BigMissileReFillTimer.fillAmount = currCountdownValue1;
+            bigMissileFillValue += 0.02f;
+            BigMissileReFillTimer.fillAmount = bigMissileFillValue;
 
             // Float steps of 0.02 may leave the total just under 1 after 50 additions, which adds
             // one more 0.3 second step before the gauge is forced to 1.
-            if (currCountdownValue1 >= 1f)
+            if (bigMissileFillValue >= 1f)
             {
                 BigMissileReFillTimer.fillAmount = 1f;
                 bigMissileDisbler.SetActive(false);
@@ -253,13 +253,13 @@ public class GameplayEventTrigerer : MonoBehaviour
         // shield.
         if (levelType == 2)
         {
-            var menDowns = GameObject.FindGameObjectsWithTag("Civilian");
-            for (int i = 0; i < menDowns.Length; i++)
+            var civilians = GameObject.FindGameObjectsWithTag("Civilian");
+            for (int i = 0; i < civilians.Length; i++)
             {
-                if (menDowns[i].gameObject.activeSelf == true)
+                if (civilians[i].gameObject.activeSelf == true)
                 {
-                    menDowns[i].gameObject.transform.GetChild(3).gameObject.SetActive(true);
-                    print(menDowns[i].gameObject.name);
+                    civilians[i].gameObject.transform.GetChild(3).gameObject.SetActive(true);
+                    print(civilians[i].gameObject.name);
                 }
             }
         }
@@ -602,10 +602,10 @@ public class GameplayEventTrigerer : MonoBehaviour
     {
         ShowLoadingScreen();
         // LoadSceneMode.Single drops the current scene once the loading screen is shown.
-        asyncLoadLevel1 = SceneManager.LoadSceneAsync("Gameplay", LoadSceneMode.Single);
+        asyncLoadGameplay = SceneManager.LoadSceneAsync("Gameplay", LoadSceneMode.Single);
 
         //When the Scene is done loading, Start
-        while (!asyncLoadLevel1.isDone)
+        while (!asyncLoadGameplay.isDone)
             yield return null;
     }
     IEnumerator LoadLevel()

@@ -9,8 +9,6 @@ public class IntroHelper : MonoBehaviour
     [Header("CrossHair")]
     public GameObject crossHair;
 
-    Vector3 temp;
- 
     //Zoom speed of the perspective zoom
     public float perspectiveZoomSpeed = 0.5f;
 

@@ -9,9 +9,9 @@ public class LevelCompleteController : MonoBehaviour
     public int rewardedGold;
 
     /// <summary>
-    /// counter and counter1 are never reset, so a later enable continues from the previous totals.
+    /// cashCounter and goldCounter are never reset, so a later enable continues from the previous totals.
     /// </summary>
-    int counter;
+    int cashCounter;
     public TextMeshProUGUI cash_TM;
     public TextMeshProUGUI gold_TM;
 
@@ -96,11 +96,11 @@ public class LevelCompleteController : MonoBehaviour
     IEnumerator CoinsCounter(int maxCoins,TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(0.5f);
-        while(counter<maxCoins)
+        while(cashCounter<maxCoins)
         {
-            counter+=10;
+            cashCounter+=10;
             AudioManager.Instance.CoinSoundEffect();
-            coins_text.text = counter.ToString();
+            coins_text.text = cashCounter.ToString();
 
             // A 0.001 s wait amounts to about one frame per step of 10.
             yield return new WaitForSeconds(0.001f);
@@ -113,15 +113,15 @@ public class LevelCompleteController : MonoBehaviour
         yield return null;
     }
 
-    int counter1;
-    IEnumerator GoldsCounter(int maxCoins,TextMeshProUGUI coins_text)
+    int goldCounter;
+    IEnumerator GoldsCounter(int maxGolds,TextMeshProUGUI golds_text)
     {
         yield return new WaitForSeconds(0.5f);
-        while(counter1<maxCoins)
+        while(goldCounter<maxGolds)
         {
-            counter1++;
+            goldCounter++;
             AudioManager.Instance.CoinSoundEffect();
-            coins_text.text = counter1.ToString();
+            golds_text.text = goldCounter.ToString();
 
             yield return new WaitForSecondsRealtime(0.1f);
         }

@@ -97,10 +97,10 @@ public class MMEventTriggerr : MonoBehaviour
 
         // The price comes from the displayed text with commas removed, for example "25,000"
         // becomes 25000, so that text must hold only digits and commas.
-        int m_spentCash = int.Parse(amount_TM.text.Replace(",",string.Empty));
-        int m_haveCash = PlayerPrefs.GetInt("haveCash");
+        int spentCash = int.Parse(amount_TM.text.Replace(",",string.Empty));
+        int haveCash = PlayerPrefs.GetInt("haveCash");
 
-        if(m_spentCash <= m_haveCash) {
+        if(spentCash <= haveCash) {
             //  Agent Buyed
             print("Buyed");
 
@@ -109,11 +109,11 @@ public class MMEventTriggerr : MonoBehaviour
             
             // Cash is taken from the save here; the coroutine only animates the display and then
             // records the unlock.
-            PlayerPrefs.SetInt("haveCash", PlayerPrefs.GetInt("haveCash") - m_spentCash);
+            PlayerPrefs.SetInt("haveCash", PlayerPrefs.GetInt("haveCash") - spentCash);
 
-            print(m_spentCash +" buying Amount");
+            print(spentCash +" buying Amount");
 
-            StartCoroutine(CoinsCounter(m_spentCash,haveCashTM,MainMenuHandler.Instance.onClickID));
+            StartCoroutine(CoinsCounter(spentCash,haveCashTM,MainMenuHandler.Instance.onClickID));
         } else {
             //  trigger error panel
             print("unable to buy you.");

@@ -652,7 +652,7 @@ public class ShootImprovedTracer : MonoBehaviour
     /// The enemy missile homes on a new empty object parented to the camera, so it follows the
     /// player's view. It shares the MissileLimit cap with player launches.
     /// </summary>
-    public void FireMissilesTowardDrone(GameObject MissileLuncher)
+    public void FireMissilesTowardDrone(GameObject missileLauncher)
     {
         if (MissileCount <= MissileLimit - 1)
         {
@@ -661,7 +661,7 @@ public class ShootImprovedTracer : MonoBehaviour
             target.transform.parent = GameObject.Find("Camera").transform;
             SelectedObject = target;
             TargetObject = SelectedObject;
-            Instantiate(EnemyFiredMissile, MissileLuncher.transform.position, MissileLuncher.transform.rotation);
+            Instantiate(EnemyFiredMissile, missileLauncher.transform.position, missileLauncher.transform.rotation);
         }
     }
 }

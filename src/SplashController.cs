@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class SplashController : MonoBehaviour
 {
-    private AsyncOperation asyncLoadLevel1;
+    private AsyncOperation asyncLoadLevel;
 
     // Start is called before the first frame update
     void Start()
@@ -32,8 +32,8 @@ public class SplashController : MonoBehaviour
     IEnumerator LoadLevel_MM()
     {
         // Single mode unloads the splash scene when "Main" finishes loading.
-        asyncLoadLevel1 = SceneManager.LoadSceneAsync("Main", LoadSceneMode.Single);
-        while (!asyncLoadLevel1.isDone)
+        asyncLoadLevel = SceneManager.LoadSceneAsync("Main", LoadSceneMode.Single);
+        while (!asyncLoadLevel.isDone)
         {
             yield return null;
         }

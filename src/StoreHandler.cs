@@ -60,7 +60,7 @@ public class StoreHandler : MonoBehaviour
     /// <summary>
     /// Shared by every CoinsCounter run and reset to 0 only when a run's loop ends.
     /// </summary>
-    [System.NonSerialized] public int counter = 0;  // A counter variable.
+    [System.NonSerialized] public int cashSpent = 0;  // Cash counted down so far.
     void OnEnable()// Called when the script instance is enabled.
     {
         haveCash.text =  PlayerPrefs.GetInt("haveCash").ToString();
@@ -115,12 +115,12 @@ public class StoreHandler : MonoBehaviour
     {
         // itemsSprites index per slot is the category ID, except missile slots 2 and 3, which use
         // 4, and shield slots 0 to 3, which use 5, 6, 3 and 7.
-        int iD = 0;
+        int spriteID = 0;
         // The loop runs over storeItemsImages.Length, so both text arrays and both data arrays
         // need at least that many entries or indexing throws.
         for (int i = 0; i < storeItemsImages.Length; i++)
         {
-            iD = itemID;
+            spriteID = itemID;
             storeItemsBuyingAmountTM[i].text = b_data[i];       // Set the buying amount text for each item in the store.
             storeItemsRewardAmountTM[i].text = r_data[i];       // Set the reward amount text for each item in the store.
 
@@ -128,29 +128,29 @@ public class StoreHandler : MonoBehaviour
             {
                 if (i == 2 || i == 3)
                 {
-                    iD = 4;
+                    spriteID = 4;
                 }
             }
             else if (itemID == 3)
             {
                 if (i == 0)
                 {
-                    iD = 5;
+                    spriteID = 5;
                 }
                 else if (i == 1)
                 {
-                    iD = 6;
+                    spriteID = 6;
                 }
                 else if (i == 2)
                 {
-                    iD = 3;
+                    spriteID = 3;
                 }
                 else if (i == 3)
                 {
-                    iD = 7;
+                    spriteID = 7;
                 }
             }
-            storeItemsImages[i].sprite = itemsSprites[iD];      // Set the sprite for each item in the store based on the selection and itemID.
+            storeItemsImages[i].sprite = itemsSprites[spriteID];      // Set the sprite for each item in the store based on the selection and itemID.
         }
 
         // Loop through the btnSelectionItem array and set sprites accordingly.
@@ -362,10 +362,10 @@ public class StoreHandler : MonoBehaviour
         dialog.transform.GetChild(1).gameObject.SetActive(false);
     }
 
-    [System.NonSerialized]public int counter1 = 0;
-    [System.NonSerialized] public int counter2 = 0;
-    [System.NonSerialized] public int counter3 = 0;
-    [System.NonSerialized] public int counter4 = 0;
+    [System.NonSerialized]public int goldSpent = 0;
+    [System.NonSerialized] public int goldAdded = 0;
+    [System.NonSerialized] public int cashAdded = 0;
+    [System.NonSerialized] public int itemsAdded = 0;
 
     /// <summary>
     /// After a 0.5 s pause this counts the shown balance down by 500 every 0.1 s. A price of 1,500
@@ -374,14 +374,14 @@ public class StoreHandler : MonoBehaviour
     IEnumerator CoinsCounter(int buyingAmount, TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(.5f);
-        while (counter < buyingAmount)
+        while (cashSpent < buyingAmount)
         {
-            counter += 500;
+            cashSpent += 500;
             MMAudioManager.Instance.CoinSoundEffect();
             coins_text.text = (int.Parse(coins_text.text) - 500).ToString();
             yield return new WaitForSeconds(.1f);
         }
-        counter = 0;
+        cashSpent = 0;
         yield return null;
     }
     /// <summary>
@@ -390,14 +390,14 @@ public class StoreHandler : MonoBehaviour
     IEnumerator GoldCounter(int buyingAmount, TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(.5f);
-        while (counter1 < buyingAmount)
+        while (goldSpent < buyingAmount)
         {
-            counter1 += 5;
+            goldSpent += 5;
             MMAudioManager.Instance.CoinSoundEffect();
             coins_text.text = (int.Parse(coins_text.text) - 5).ToString();
             yield return new WaitForSeconds(.1f);
         }
-        counter1 = 0;
+        goldSpent = 0;
         yield return null;
     }
     /// <summary>
@@ -406,14 +406,14 @@ public class StoreHandler : MonoBehaviour
     IEnumerator AddGoldCounter(int buyingAmount, TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(.5f);
-        while (counter2 < buyingAmount)
+        while (goldAdded < buyingAmount)
         {
-            counter2 += 5;
+            goldAdded += 5;
             MMAudioManager.Instance.CoinSoundEffect();
             coins_text.text = (int.Parse(coins_text.text) + 5).ToString();
             yield return new WaitForSeconds(.1f);
         }
-        counter2 = 0;
+        goldAdded = 0;
         yield return null;
     }
     /// <summary>
@@ -422,14 +422,14 @@ public class StoreHandler : MonoBehaviour
     IEnumerator AddCashCounter(int buyingAmount, TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(.5f);
-        while (counter3 < buyingAmount)
+        while (cashAdded < buyingAmount)
         {
-            counter3 += 500;
+            cashAdded += 500;
             MMAudioManager.Instance.CoinSoundEffect();
             coins_text.text = (int.Parse(coins_text.text) + 500).ToString();
             yield return new WaitForSeconds(.1f);
         }
-        counter3 = 0;
+        cashAdded = 0;
         yield return null;
     }
     /// <summary>
@@ -438,14 +438,14 @@ public class StoreHandler : MonoBehaviour
     IEnumerator AddMissileCounter(int buyingAmount, TextMeshProUGUI coins_text)
     {
         yield return new WaitForSeconds(.5f);
-        while (counter4 < buyingAmount)
+        while (itemsAdded < buyingAmount)
         {
-            counter4 += 1;
+            itemsAdded += 1;
             MMAudioManager.Instance.CoinSoundEffect();
             coins_text.text = (int.Parse(coins_text.text) + 1).ToString();
             yield return new WaitForSeconds(.1f);
         }
-        counter4 = 0;
+        itemsAdded = 0;
         yield return null;
     }
 }
