@@ -56,8 +56,8 @@ public class MainMenuHandler : MonoBehaviour
 
 
 
-        // More than two tutorial missions finished closes the tutorial button and sets SIsLocked
-        // to 1. That is the flag checked below to lock survival when it is 0.
+        // Two finished tutorial missions close the tutorial button and set SIsLocked to 1. That
+        // is the flag checked below to lock survival when it is 0.
         if (PlayerPrefs.GetInt("C_TutorialMission") > 1)
         {
             btnMission[0].interactable = false;

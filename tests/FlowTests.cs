@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 19 to 22 and 25: shields, in-game settings and flow, dialogs, tutorials, camera.
+// Shields, in-game settings and flow, dialogs, tutorials, camera.
 public class FlowTests
 {
     [Fact]

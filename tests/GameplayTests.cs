@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 8 to 11, 23 and 24: missions played out in the Gameplay scene.
+// Missions played out in the Gameplay scene.
 public class GameplayTests
 {
     [Fact]

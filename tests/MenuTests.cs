@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs 1 to 7: the Splash and Main scenes.
+// The Splash and Main scenes.
 public class MenuTests
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 12 to 18: the drone's weapons, enemy soldiers and vehicles, projectiles and effects.
+// The drone's weapons, enemy soldiers and vehicles, projectiles and effects.
 public class WeaponTests
 {
     static ShootImprovedTracer Shooter => Get<ShootImprovedTracer>("Shooter");
